@@ -48,18 +48,10 @@ public enum eUNITTYPE
     Hero = 0,
     Enemy,
     Hidden,
+    Summon,
     MAX,
 }
 
-
-public enum eDIRECTION
-{
-    UP = 0,
-    DOWN,
-    LEFT,
-    RIGHT,
-    MAX,
-}
 
 public enum eDIRECTIONSPRITE
 {
@@ -74,8 +66,8 @@ public enum eDIRECTIONSPRITE
 /// </summary>
 public enum eDAMAGEINFO
 {
-    Up = 0,
-    Down,
+    Heal = 0,
+    Hurt,
     Shield,
 
     MAX,

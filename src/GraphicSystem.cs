@@ -114,7 +114,7 @@ public class GraphicSystem : nMonoSingleton<GraphicSystem>
                 {
                     Msg_CameraShake cs = (Msg_CameraShake)_msg;
                     // Other camera types are ignored.
-                    if (cs.type_ == eCAMERATYPE.UI)
+                    if (cs.type_ == eCAMERATYPE.Ui)
                     {
                         iTween.ShakePosition(nMonoSingleton<CameraManager>.Instance.uCam.gameObject, iTween.Hash("x", cs.fx_, "y", cs.fy_, "time", cs.time_));
                     }

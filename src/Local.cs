@@ -144,7 +144,7 @@ public static class Local
         return null;
     }
 
-    public static TValue RandomValueList<TValue>(IList<TValue> _list)
+    public static TValue RandomValueList<TValue>(this IList<TValue> _list)
     {
         if (_list != null && _list.Count > 0)
         {

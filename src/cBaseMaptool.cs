@@ -90,7 +90,7 @@ public class cBaseMaptool : nMonoSingleton<cBaseMaptool>
             return;
         }
 
-        string curPath = System.Environment.CurrentDirectory + "\\Assets\\StreamingAssets\\Terrain";
+        string curPath = Application.dataPath + "/StreamingAssets/Terrain";
 
         if (!Directory.Exists(curPath))
         {
@@ -99,7 +99,7 @@ public class cBaseMaptool : nMonoSingleton<cBaseMaptool>
 
         // FileMode.Create overwrites any existing file for this index, and the file name comes
         // from iMapIndex_, not iCurruntMap_.
-        FileStream fileStream = new FileStream(string.Format("{0}\\{1}", curPath, (iMapIndex_.ToString() + ".map")), FileMode.Create);
+        FileStream fileStream = new FileStream(string.Format("{0}/{1}", curPath, (iMapIndex_.ToString() + ".map")), FileMode.Create);
         BinaryWriter writer = new BinaryWriter(fileStream, Encoding.UTF8);
 
         List<cTileObject> validList;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Local     = Util;
 
 public class cEnemy : cUnit 
 {

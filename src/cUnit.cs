@@ -918,7 +918,7 @@ public abstract class cUnit : cBaseObject
         if(Info.fHp_ >= Info.fMaxHp_)       Info.fHp_ = Info.fMaxHp_;
         if(Info.fHp_ <= 0.0f)               IsDead = true;
 
-		return (_fAttribute < 0.0f) ? eDAMAGEINFO.Down : eDAMAGEINFO.Up;
+		return (_fAttribute < 0.0f) ? eDAMAGEINFO.Hurt : eDAMAGEINFO.Heal;
     }
 
 
