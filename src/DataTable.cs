@@ -399,19 +399,6 @@ public class DataTable : nMonoSingleton<DataTable >
 }
 
 [Serializable]
-public class BaseData
-{
-	public int Iindex_;						// 인덱스 ID
-	public int iName_;						// 스트링 인덱스
-	public bool isShow_;					// 보여줄건지 말건지
-	/// <summary>
-	/// Sort value. In DataDescription it also serves as an offset into eUPGRADE for items and as
-	/// the slot key for artifact levels.
-	/// </summary>
-	public int iSort_;						// 소돍
-}
-
-[Serializable]
 public class ItemBaseData : BaseData
 {
 	public int iDesc_;

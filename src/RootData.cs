@@ -5,6 +5,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Fields shared by all table records. The copy constructor copies all four.
 /// </summary>
+[System.Serializable]
 public abstract class BaseData
 {
     public int Iindex_ = 0;

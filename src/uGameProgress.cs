@@ -329,11 +329,11 @@ public class uGameProgress : uBase
 		{
 			switch( tr[i].name )
 			{
-			case "2Button":			battleControl[(int)eCONTROLTYPE.SWAP]	= new BattleControll(tr[i].gameObject, true); break;
-			case "4Button":			battleControl[(int)eCONTROLTYPE.DIRECT]	= new BattleControll(tr[i].gameObject, true); break;
-			case "Swife":			battleControl[(int)eCONTROLTYPE.SWIPE]	= new BattleControll(tr[i].gameObject, true); break;
+			case "2Button":			battleControl[(int)eCONTROLTYPE.Button]	= new BattleControll(tr[i].gameObject, true); break;
+			case "4Button":			battleControl[(int)eCONTROLTYPE.ButtonFour]	= new BattleControll(tr[i].gameObject, true); break;
+			case "Swife":			battleControl[(int)eCONTROLTYPE.Swife]	= new BattleControll(tr[i].gameObject, true); break;
 			// The plain virtual-button layout is shown without a fade.
-			case "VirtualButton":	battleControl[(int)eCONTROLTYPE.NONE]	= new BattleControll(tr[i].gameObject, false); break;
+			case "VirtualButton":	battleControl[(int)eCONTROLTYPE.VirtualButton]	= new BattleControll(tr[i].gameObject, false); break;
 			}
 		}
 
