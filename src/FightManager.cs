@@ -538,7 +538,7 @@ public class FightManager
             return;
         }
 
-        gMission.AddMission(eQUESTTYPE.Etc, 1, 1);
+        gMission.AddMission(eQUESTTYPE.ItemUse, 1, 1);
     }
 
     public cUnit SkillSummon(eSUMMONSKILTYPE _id, cUnit _pOwner)

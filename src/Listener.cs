@@ -62,6 +62,8 @@ public class Listener
 
     public void LoadAcheive(eACHEIVEMENTTYPE _id)
     {
+        gAchieve.SaveAchieve(_id);
+
         if (UnityEngine.Application.isEditor) return;
 
         // Achievement ids come from the table's Android column. A missing row or an empty id

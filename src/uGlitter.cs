@@ -37,6 +37,7 @@ public class uGlitter : uBase
         // Show resets the speed to 1, so SetSpeed must be called after Show to take effect.
         fSpeed_ = 1.0f;
         isAlpha = true;
+        IsEnd = false;
     }
 
     public void SetSpeed(float _fSpd)
@@ -57,8 +58,7 @@ public class uGlitter : uBase
         }
         else
         {
-            // This branch also runs before the first Show; IsEnd is not reset by Show, so a caller
-            // must clear it itself.
+            // This branch also runs before the first Show; Show clears IsEnd again.
             spr_Back_.alpha -= Time.deltaTime * fSpeed_;
             if (spr_Back_.alpha <= 0)
             {

@@ -80,7 +80,8 @@ public class uQuestSlot : MonoBehaviour
         lbl_Name_.transform.localPosition = new Vector3(0f, -1.5f, 0f);
         lbl_Desc_.text = string.Empty;
 
-        eACHEIVEMENTTYPE eType = (eACHEIVEMENTTYPE)_data.iType_;
+        // iType_ is the list kind (eACHIEVEMENT); the achievement itself is the row's position.
+        eACHEIVEMENTTYPE eType = (eACHEIVEMENTTYPE)nMonoSingleton<DataTable>.Instance.acheiveList_.IndexOf(_data);
         bool bCheck = gAchieve.IsClear(eType);
         bool bReward = gAchieve.IsReward(eType);
 
@@ -191,7 +192,7 @@ public class uQuestSlot : MonoBehaviour
         // sees it as claimed and blocks the slot again.
         gScore.SetScore(eGetScroe.Miracle, iReward);
 
-        gAchieve.RewardAchieve((eACHEIVEMENTTYPE)pAcheiveInfo_.iType_);
+        gAchieve.RewardAchieve((eACHEIVEMENTTYPE)nMonoSingleton<DataTable>.Instance.acheiveList_.IndexOf(pAcheiveInfo_));
 
         string GoldMsg = nMonoSingleton<DataTable>.Instance.GetSystemString(110);
         GoldMsg += " : [ffd02d]" + Local.IntToNumber(gScore.iGold_);
