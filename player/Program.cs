@@ -183,8 +183,9 @@ static class Program
 			{
 				cUnit unit = go.GetComponent<cUnit>();
 				if (unit == null || !go.activeInHierarchy || unit.Info == null) continue;
-				Console.WriteLine(string.Format("  unit {0} {1} tile {2} hp {3:0}/{4:0}", unit.GetType().Name,
-					DataTable.Instance.GetObjectString(unit.Info.iName_), unit.Mover != null ? unit.Mover.iNowTile : -1, unit.Info.fHp_, unit.Info.fMaxHp_));
+				string chain = unit.Mover == null || !unit.Mover.IsConnect ? "" : MoverManager.Inst.mainCharacter_ == unit ? " leader" : " chain";
+				Console.WriteLine(string.Format("  unit {0} {1} tile {2} hp {3:0}/{4:0}{5}", unit.GetType().Name,
+					DataTable.Instance.GetObjectString(unit.Info.iName_), unit.Mover != null ? unit.Mover.iNowTile : -1, unit.Info.fHp_, unit.Info.fMaxHp_, chain));
 			}
 		cBaseMaptool tool = UnityEngine.Object.FindObjectOfType(typeof(cBaseMaptool)) as cBaseMaptool;
 		if (tool != null) MapTiles();

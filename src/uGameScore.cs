@@ -207,6 +207,18 @@ public class uGameScore : uBase
             gUpgrade.Reset();
             SaveInfo.ResetAll();
 
+            // Heroes and maps owned from the start are only seeded while the tables load, so seed
+            // them again.
+            foreach (HeroData hero in nMonoSingleton<DataTable>.Instance.heroTable_.Values) {
+                if (hero.iCatch_ <= 0) SaveInfo.AddHaveHero(hero.Iindex_);
+            }
+            foreach (UnitData npc in nMonoSingleton<DataTable>.Instance.npcTable_.Values) {
+                if (((HeroData)npc).iCatch_ <= 0) SaveInfo.AddHaveHero(npc.Iindex_);
+            }
+            foreach (MapData map in nMonoSingleton<DataTable>.Instance.mapTable_.Values) {
+                if (map.type_ == eSTAGETYPE.NORMAL) SaveInfo.AddHaveMap(map.Iindex_);
+            }
+
             UnityAdsCustom.Inst.ResetAds();
 
             // The rows are set to zero by hand, since Show skips totals of zero.

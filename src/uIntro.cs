@@ -23,6 +23,7 @@ public class uIntro : uBase
 
         uiPanel_ = GetComponent<UIPanel>();
         fDefaultPos_ = grid_.transform.localPosition;
+        iChildCount_ = grid_.transform.childCount;
     }
 
     protected override void Start()
