@@ -147,12 +147,18 @@ static class Program
 			foreach (GameObject c in All(go.transform.GetChild(i).gameObject)) yield return c;
 	}
 
+	static string PathOf(GameObject go)
+	{
+		return (go.transform.parent != null ? PathOf(go.transform.parent.gameObject) : "") + "/" + go.name;
+	}
+
+	// The last active button whose name (or path ending, "Row3/Buy") matches.
 	static void Tap(string name)
 	{
 		UIButton button = null;
 		foreach (GameObject root in UnityHost.Roots)
 			foreach (GameObject go in All(root))
-				if (go.name == name && go.activeInHierarchy && go.GetComponent<UIButton>() != null)
+				if (PathOf(go).EndsWith("/" + name) && go.activeInHierarchy && go.GetComponent<UIButton>() != null)
 					button = go.GetComponent<UIButton>();
 		if (button == null) { Console.WriteLine("no active button " + name); return; }
 		button.Click();

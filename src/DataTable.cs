@@ -151,6 +151,11 @@ public class DataTable : nMonoSingleton<DataTable >
 			{
 				if (!heroTable_.ContainsKey(keyIndex))
 					heroTable_.Add(keyIndex, hero);
+
+				// The map it is caught on rewards it (Stage.ds loads first), also when that map's card is never opened.
+				MapData map = GetMapTable(hero.iCatch_);
+				if (map != null)
+					map.iRewardHero_ = keyIndex;
 			}
 			else if ( _data.unitType_ == eUNITTYPE.Hidden)
 			{

@@ -116,7 +116,7 @@ public class FightItem
                 fightData.Pop();
                 return 0.0f;
             }
-            return -gUpgrade.GetPower(eUPGRADE.Blade_Up + fightData.data_.iSort_);
+            return gUpgrade.GetPower(eUPGRADE.Blade_Up + fightData.data_.iSort_);
         }
         return 0.0f;
     }

@@ -219,9 +219,9 @@ public class FightManager
 
     /// <summary>
     /// Order: dodge check, then roll damage between 80% and 100%, then roll critical. A dodge ends
-    /// the hit with no HP change.
+    /// the hit with no HP change. The pair is a copy, so the result type is handed back.
     /// </summary>
-    public void UpdateHpByCritical(tagPairHp _pair)
+    public eDAMAGETYPE UpdateHpByCritical(tagPairHp _pair)
     {
         cUnit pTarget = _pair.target_;
         if (pTarget != null && IsRating(pTarget.GetAvoide())) {
@@ -229,7 +229,7 @@ public class FightManager
             cDamageView pDamage = nMonoSingleton<ObjectManager>.Instance.GetObjectPool(eOBJECTPOOL.GetDamage) as cDamageView;
             pDamage.SetPosition(pTarget.trans_.localPosition);
             pDamage.SetData(0, eDAMAGETYPE.Avoide, eDAMAGEINFO.MAX);
-            return;
+            return _pair.resultType_;
         }
 
         // Random.Range(min, max) needs min <= max, so for negative damage the bounds run
@@ -247,6 +247,7 @@ public class FightManager
         }
 
         UpdateHp(_pair);
+        return _pair.resultType_;
     }
 
     public void UpdateHp(tagPairHp _pair)
@@ -349,7 +350,7 @@ public class FightManager
                 pair.fAttribue_ *= 0.1f;
             }
 
-            UpdateHpByCritical(pair);
+            pair.resultType_ = UpdateHpByCritical(pair);
             _invader.UnitHighlight(pair.resultType_);
 
             // Gear extra hits come after the main hit and only for the main character.

@@ -182,7 +182,8 @@ public class GraphicSystem : nMonoSingleton<GraphicSystem>
             curScene_.EndScene();
             // Records the outgoing scene ID before the component is destroyed.
             prevSceneID_ = curScene_.GetSceneID;
-            DestroyObject(curScene_);
+            // Destroyed now, so its OnDestroy (MoverManager.Terminate) runs before the new scene sets up its terrain.
+            DestroyImmediate(curScene_);
         }
 
         // Unloads assets the old scene left unreferenced.
@@ -202,7 +203,7 @@ public class GraphicSystem : nMonoSingleton<GraphicSystem>
         }
 
         // Only LOGO, LOBBY and GAME create a scene. Any other ID leaves curScene_ pointing at the
-        // scene that was just passed to DestroyObject.
+        // scene that was just destroyed.
         curSceneID_ = curScene_.GetSceneID;
         curScene_.Initialize();
     }

@@ -131,6 +131,7 @@ public class UiManager : MonoBehaviour
 
 		// 상점 & 인벤토리
 		LoadUI<uGameShop>(uBase.eType.CommonShop,			"Common/ItemShop");
+		LoadUI<uInven>(uBase.eType.CommonInven,			"Common/Inven");
 
 		// 옵션
 		LoadUI<uOption>(uBase.eType.CommonOption,			"Common/Option");

@@ -43,6 +43,11 @@ public static class gMission
 
     public static void AddMission(eQUESTTYPE _type, int _iOption, int _iCount = 1 )
     {
+        // The battle quest on the HUD (rank mode) advances on the same events.
+        uGameProgress progress = UiManager.Instance.GetUI(uBase.eType.GameProgress) as uGameProgress;
+        if (progress != null)
+            progress.PushQuest(_type, _iOption, _iCount);
+
         int iIndex = 0;
         QuestData info = null;
         if (_type == eQUESTTYPE.Kill)

@@ -56,9 +56,11 @@ public abstract class uBase : MonoBehaviour
     }
 
     /// <summary>
-    /// 다른 화면 위에 뜨는 팝업: 뒤로가기를 씬보다 먼저 받는다 (GraphicSystem)
+    /// 다른 화면 위에 뜨는 팝업: 뒤로가기를 씬보다 먼저 받는다 (GraphicSystem).
+    /// 옵션은 화면으로 기록한다: 언어 목록이 열려 있으면 BackEvent가 false로 남기고 (cLobbyScene),
+    /// 그 위의 팝업(종료 확인, 제작자)이 닫힌 뒤에도 뒤로가기로 닫힌다
     /// </summary>
-    static readonly eType[] popupTypes_ = { eType.CommonAlertPopup, eType.CommonOption, eType.CommonShop,
+    static readonly eType[] popupTypes_ = { eType.CommonAlertPopup, eType.CommonShop,
         eType.LobbyCreator, eType.LobbyIntro, eType.GameNewHero, eType.GameHeroList };
 
     /// <summary>

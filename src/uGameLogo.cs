@@ -188,6 +188,8 @@ public class uGameLogo : uBase
             SetActive(sprArtifactNew_, iNewArtifact_ > 0);
         }
 
+        // Read again each frame: the data reset (uGameScore) clears the saved expiry.
+        lAdsTime_ = UnityAdsCustom.Inst.GetAdsTime(eUNITYADSID.Main);
         long ltTicksNow = System.DateTime.Now.Ticks;
         // A tick is 100 ns, so 10,000,000 ticks make one second; 36,000,000,000 ticks left shows
         // as 3600 seconds. Integer division truncates, so under one second left already counts as

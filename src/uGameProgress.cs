@@ -245,7 +245,7 @@ public class uGameProgress : uBase
 	UISprite spr_BossImmunityATK_;
 	UISlider slider_Fever_;
 
-	eCONTROLTYPE curControll_;
+	eCONTROLTYPE curControll_ = eCONTROLTYPE.None;
 	eGAMEMODE gameMode_ = eGAMEMODE.MAX;
 	int iHeroPos_;
 	
@@ -466,14 +466,14 @@ public class uGameProgress : uBase
 	}
 
 	/// <summary>
-	/// Shows only the hint for the chosen control type and restarts its fade. Index 0 is never
-	/// toggled by this loop. The flag keeps Update polling the fade until it ends.
+	/// Shows only the hint for the chosen control type and restarts its fade. The flag keeps
+	/// Update polling the fade until it ends.
 	/// </summary>
 	public void ControllTutorial(eCONTROLTYPE _id)
 	{
 		bControllTuto_ = true;
 		short iIndex = (short)_id;
-		for (int i = 1; i < (int)eCONTROLTYPE.MAX; i++)
+		for (int i = 0; i < (int)eCONTROLTYPE.MAX; i++)
 		{
 			if (i == iIndex)
 			{

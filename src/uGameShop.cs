@@ -102,6 +102,24 @@ public class uGameShop : uBase
     public void SetItemList(eITEMTYPE _type)
     {
         if (itemList_.Count <= 0) return;
+
+        curruntTab_ = _type;
+
+        // 탭의 아이템을 줄마다 채우고, 남는 줄은 숨긴다
+        int iRow = 0;
+        foreach (ItemBaseData info in nMonoSingleton<DataTable>.Instance.itemTable_.Values)
+        {
+            if (info.itemType_ != _type || iRow >= itemList_.Count) continue;
+
+            itemList_[iRow].SetInfo(info);
+            SetActive(itemList_[iRow], true);
+            iRow++;
+        }
+
+        for (; iRow < itemList_.Count; iRow++)
+        {
+            SetActive(itemList_[iRow], false);
+        }
     }
     #endregion Override
     #region Button

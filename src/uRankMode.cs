@@ -16,11 +16,12 @@ public class uRankMode : uBase
 
     int iStartUnit_;
 
-    protected override void Awake()
+    public override void Show()
     {
-        base.Awake();
+        base.Show();
 
-        // Only owned heroes of rank 1 or lower can be starters; the list is built once in Awake.
+        // Only owned heroes of rank 1 or lower can be starters; the list is rebuilt on each Show, so it follows a data reset.
+        heroKeyList_.Clear();
         foreach(var iter in DataTable.Instance.heroTable_)
         {
             if(SaveInfo.IsHaveHero(iter.Key) && iter.Value.iRank_ <= 1)
@@ -28,11 +29,6 @@ public class uRankMode : uBase
                 heroKeyList_.Add(iter.Key);
             }
         }
-    }
-
-    public override void Show()
-    {
-        base.Show();
 
         AudioManager.Instance.PlaySfx(SfxIndex.UiOpen);
 
@@ -79,7 +75,9 @@ public class uRankMode : uBase
         else if (_iID >= heroKeyList_.Count)
             _iID = 0;
 
-        // An empty hero list makes this index throw.
+        if (heroKeyList_.Count <= 0)
+            return;
+
         UnitData unitData = DataTable.Instance.GetHeroTable(heroKeyList_[_iID]);
         if (unitData != null)
         {
@@ -132,8 +130,8 @@ public class uRankMode : uBase
     #region 버튼 이벤트
     public void ButtonGameStart()
     {
-        // Nothing happens when no maps are owned.
-        if (SaveInfo.HaveMapCount() <= 0)
+        // Nothing happens when no maps or no starters are owned.
+        if (SaveInfo.HaveMapCount() <= 0 || heroKeyList_.Count <= 0)
             return;
 
         //두번째 웨이브 부터 골드를 사용하여 시작할 수 있다..
