@@ -165,7 +165,7 @@ static class Program
 		UnityHost.Frame();
 	}
 
-	// Each active screen under NGUI/CamU/Ui with its visible labels and sprites; in battle the units.
+	// Each active screen under NGUI/CamU/Ui with its visible labels, sprites and gauges; in battle the units.
 	static void Screen()
 	{
 		GameObject ui = GameObject.Find("NGUI/CamU/Ui");
@@ -182,6 +182,8 @@ static class Program
 					if (label != null && !string.IsNullOrEmpty(label.text)) Console.WriteLine("  " + go.name + ": " + label.text.Replace("\n", " | "));
 					UISprite sprite = go.GetComponent<UISprite>();
 					if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) Console.WriteLine("  " + go.name + " <" + sprite.spriteName + ">");
+					UIProgressBar bar = go.GetComponent<UIProgressBar>();
+					if (bar != null) Console.WriteLine("  " + go.name + " [" + bar.value.ToString("0.00", CultureInfo.InvariantCulture) + "]");
 				}
 			}
 		foreach (GameObject root in UnityHost.Roots)

@@ -58,6 +58,8 @@ public class MissionTests
 		{
 			DataTable table = DataTable.Instance;
 			Dictionary<int, QuestData> saved = new Dictionary<int, QuestData>(table.questTable_);
+			UnityHost.ProjectRoot = GameRun.Root;
+			GameObject ui = new GameObject("UiManager", typeof(UiManager));   // AddMission asks it for the battle HUD
 			try
 			{
 				table.questTable_.Clear();
@@ -86,6 +88,7 @@ public class MissionTests
 			}
 			finally
 			{
+				Object.DestroyImmediate(ui);
 				table.questTable_.Clear();
 				foreach (KeyValuePair<int, QuestData> q in saved) table.questTable_[q.Key] = q.Value;
 			}
