@@ -66,7 +66,9 @@ static class Program
 		GameObject camU = GameObject.Find("NGUI/CamU");
 		Child(camU, "Ui");
 		Child(camU, "UiEffects");
-		Child(ngui, "Objects");
+		// Board units take this layer (Local.AddChildNGUI): Ignore Raycast, so the UI camera's taps
+		// (Control2Button, ControlVirtualButton) hit only the HUD's colliders, as the code expects.
+		Child(ngui, "Objects").layer = 2;
 		Child(ngui, "ObjectsPool");
 		Child(ngui, "Effects");
 	}

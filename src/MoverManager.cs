@@ -343,13 +343,14 @@ public class MoverManager  {
         if( _pNewMover == null )
             return;
 
+        // mainCharacter_ is still the old leader here (a destroyed one from an earlier battle
+        // reads as null), so its cMoveControl is the one removed; at once, or its Update in this
+        // frame would unlink the old leader from the chain it now follows (LeaderMoverChange).
+        if( mainCharacter_ != null )
+            Object.DestroyImmediate(mainCharacter_.GetComponent<cMoveControl>());
+
         mainMover_ = _pNewMover;
         mainCharacter_ = _pNewMover.m_characterInfo_;
-
-        // mainCharacter_ has already been changed to the new mover, so this targets the new
-        // leader's component, and the lookup below then adds a fresh one.
-        if( mainMover_ != null )
-            Object.DestroyObject(mainCharacter_.GetComponent<cMoveControl>());
 
         _pNewMover.m_prevMover_ = null;
         moverControll_ = _pNewMover.go_.GetComponent<cMoveControl>();

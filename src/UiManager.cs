@@ -214,6 +214,9 @@ public class UiManager : MonoBehaviour
 
 		// 모드 중지
 		LoadUI<uGameEmergency>(uBase.eType.GameEmergency, "Game/GameEmergency");
+
+		// 영웅 리스트
+		LoadUI<uGameHeroList>(uBase.eType.GameHeroList, "Game/GameHeroList");
 	}
 
 	//

@@ -269,6 +269,8 @@ public class uAlertPopup : uBase
                 {
                     PopupIcon _temp = (PopupIcon)_popup;
 
+                    connectEvent_ = _temp.connectEvent_;
+
                     goIcon_.SetActive(true);
                     goNormal_.SetActive(false);
                     goButton_.SetActive(false);

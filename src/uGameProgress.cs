@@ -708,6 +708,7 @@ public class uGameProgress : uBase
 
 	public void ButtonLeaderChange()
 	{
+		Mover.LeaderMoverChange();
 	}
 
 	/// <summary>

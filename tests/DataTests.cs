@@ -13,6 +13,7 @@ public class DataTests
 	{
 		UnityHost.ProjectRoot = GameRun.Root;
 		UnityHost.PrefsFolder = Path.Combine(Path.GetTempPath(), "dataprefs-" + System.Guid.NewGuid().ToString("N"));
+		DataTable.Instance.Destroy();   // a fresh table, whatever ran before in this process
 		GameObject go = new GameObject("parser", typeof(DsParser));
 		for (int i = 0; i < 100 && !DsParser.bLoaded; i++) UnityHost.Frame();
 		Assert.True(DsParser.bLoaded);

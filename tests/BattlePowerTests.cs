@@ -1,0 +1,156 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Battle powers: item boxes fill the equip slots or feed the fever gauge, fever boosts and runs
+// out, skills lay buffs and debuffs that stack and expire.
+[Collection("InProcess")]
+public class BattlePowerTests
+{
+	// Saves in a fresh folder; upgrade levels and artifact levels come from them.
+	static void Saves(params (string key, int value)[] saves)
+	{
+		UnityHost.PrefsFolder = Path.Combine(Path.GetTempPath(), "powerprefs-" + System.Guid.NewGuid().ToString("N"));
+		foreach (var save in saves) PlayerPrefs.SetInt(save.key, save.value);
+	}
+
+	// An upgrade row as Upgrade.txt has it: power = base + increase x (saved level - 1).
+	static void Upgrade(eUPGRADE type, float power, float increase)
+	{
+		gUpgrade.InitLagacy(new UpgradeData { iType_ = (int)type, fAttribue_ = power, fIncrease_ = increase });
+	}
+
+	static ItemBaseData Item(int id, int sort, eITEMTYPE type, int subId, float attribute, int charges)
+	{
+		return new ItemBaseData { Iindex_ = id, iSort_ = sort, itemType_ = type, iID_ = subId, fAttribute_ = attribute, iTargetCnt_ = charges, hitID_ = "Powerup1" };
+	}
+
+	// Upgrades and owned heroes for a strong party; --seed 20 and these taps (two-button steering,
+	// recorded) lead to a ring box, then a second knight that evolves the leader.
+	const string Prefs = "int\tATK\t40\nint\tHP\t40\nint\tLINKCOUNT\t4\nint\tHIDDEN_COME\t14\n"
+		+ "int\tHero_10003\t10003\nint\tHero_10004\t10004\nint\tHero_30001\t30001\n";
+	const string R = "touch 1000 360\n", L = "touch 280 360\n";
+
+	[Fact]
+	public void TheLeaderPicksUpARingThenAnEvolvedKnightCastsWarCry()
+	{
+		using (GameRun run = new GameRun())
+		{
+			Directory.CreateDirectory(run.Prefs);
+			File.WriteAllText(Path.Combine(run.Prefs, "PlayerPrefs.txt"), Prefs);
+			string[] s = run.Play("wait 6\ntap ButtonAdventure\nwait 1\ntap ButtonStart\nwait 5\ntap TwoButton\ntap ButtonComplete\n"
+				+ "wait 3.2\n" + L + "wait 0.2\n" + L + "wait 5.3\n" + R + "wait 3.9\n" + R + "wait 0.3\n" + R + "wait 3.4\n" + R
+				+ "wait 0.2\n" + L + "wait 0.2\n" + L + "wait 0.8\nscreen\nwait 0.1\nscreen\ntap EquipSlot3\nscreen\n"
+				+ "wait 0.2\n" + R + "wait 0.2\n" + R + "wait 3.6\nscreen\nwait 1.4\n" + L + "wait 0.3\n" + L + "wait 0.1\nscreen\n",
+				"--seed 20").Split("> screen");
+
+			Assert.DoesNotContain("equip_", s[1]);
+			Assert.Contains("Icon <equip_ring2>\n  Count: 15", s[2]);
+			Assert.Contains("Title: Wind Ring\n  Desc: Helps dodge attacks better | [fffd3c]Dodge 8", s[3]);
+			Assert.Contains("SkillName: [fffd3c]War Cry", s[4]);
+			Assert.Contains("unit cHero Knight Commander tile 101 hp 2205/2205 leader", s[4]);
+			Assert.Contains("Icon <skill_warcry>", s[5]);
+		}
+	}
+
+	static void Run(System.Action update, float seconds)
+	{
+		for (float t = 0; t < seconds; t += Time.deltaTime) update();
+	}
+
+	[Fact]
+	public void EquipTakesItsSlotWithChargesAndAmuletAndRingAddTheirPowerPerCharge()
+	{
+		Saves(("ITEM9", 3));
+		Upgrade(eUPGRADE.ITEM8, 0.2f, 0.02f);
+		Upgrade(eUPGRADE.ITEM9, 8f, 1f);
+		FightItem gear = new FightItem();
+		gear.PushItem(Item(4004, 3, eITEMTYPE.Equip, (int)eEQUIPTYPE.Blade, 0f, 10), 1, 0f);
+		gear.PushItem(Item(4006, 5, eITEMTYPE.Equip, (int)eEQUIPTYPE.Ring, 0f, 10), 120, 0f);
+		gear.PushItem(Item(4008, 7, eITEMTYPE.Equip, (int)eEQUIPTYPE.Amulet, 0f, 15), 1, 0f);
+		Assert.Equal(4004, gear.data_[(int)eEQUIPINDEX.Weapon].data_.Iindex_);
+		Assert.Equal(10 + 2, gear.data_[(int)eEQUIPINDEX.Ring].iCount_);
+		Assert.Equal(15, gear.data_[(int)eEQUIPINDEX.Amulet].iCount_);
+
+		// A second ring takes the ring slot over.
+		gear.PushItem(Item(4009, 8, eITEMTYPE.Equip, (int)eEQUIPTYPE.Ring, 0f, 15), 1, 0f);
+		Assert.Equal(3, gear.iActiveCount_);
+		Assert.Equal(4009, gear.data_[(int)eEQUIPINDEX.Ring].data_.Iindex_);
+
+		// Each read adds the item's upgrade power (dodge, critical power) and spends a charge.
+		Assert.Equal(10f, gear.GetAttribute(eEQUIPINDEX.Ring));
+		Assert.Equal(0.2f, gear.GetAttribute(eEQUIPINDEX.Amulet));
+		Assert.Equal(14, gear.data_[(int)eEQUIPINDEX.Ring].iCount_);
+		gear.data_[(int)eEQUIPINDEX.Ring].iCount_ = 1;
+		Assert.Equal(0f, gear.GetAttribute(eEQUIPINDEX.Ring));
+		Assert.False(gear.data_[(int)eEQUIPINDEX.Ring].bSet);
+	}
+
+	[Fact]
+	public void PotionAndKillsFillTheGaugeFeverBoostsForItsTimeThenResets()
+	{
+		// Fever potion 5 + ITEM1 power 2 at level 3; FeverTime artifact at level 2.
+		Saves(("ITEM1", 3), ("ArtifactList_6", 2));
+		Upgrade(eUPGRADE.ITEM1, 0f, 1f);
+		List<ArtifactData> artifacts = new List<ArtifactData>();
+		for (int i = 0; i < 7; i++) artifacts.Add(new ArtifactData { iSort_ = i, iPoint_ = 1 });
+		gArtifact.InitArtifact(artifacts);
+		FightManager fight = new FightManager();
+		GameObject ui = new GameObject("ui", typeof(UiManager));
+		fight.UseItemList(Item(4001, 0, eITEMTYPE.Potion, (int)ePOTIONTYPE.FeverPoint, 5f, 1));
+		Object.DestroyImmediate(ui);
+		fight.PushFever(2);
+		float gauge = 5f + 2f + 2f;
+		Assert.Equal(gauge, fight.Fever.FeverCount);
+
+		// Outside fever the gauge drains 0.2 a second.
+		Run(fight.Update, 5f);
+		Assert.Equal(gauge - 1f, fight.Fever.FeverCount, 1);
+
+		fight.Fever.FeverStart();
+		Assert.Equal(3f + 2f, fight.Fever.FeverPower);
+		Assert.Equal(12f + 3f * 2f, fight.Fever.FeverTime);
+		float during = fight.Fever.FeverCount;
+		fight.PushFever(4);
+		Assert.Equal(during, fight.Fever.FeverCount);
+
+		Run(fight.Update, 17.9f);
+		Assert.True(fight.Fever.isFever);
+		Run(fight.Update, 0.2f);
+		Assert.False(fight.Fever.isFever);
+		Assert.Equal(1f, fight.Fever.FeverPower);
+		Assert.Equal(0f, fight.Fever.FeverCount);
+	}
+
+	[Fact]
+	public void BuffsStackAndExpireShieldSoaksHitsStunNeedsATime()
+	{
+		cBuffControl buff = new cBuffControl(new List<cMover>());
+		buff.PushBuff(eBUFFTYPE.ATKBUFF, 60f, 10f);
+		buff.PushBuff(eBUFFTYPE.ATKBUFF, 60f, 10f);
+		Assert.Equal(120f, buff.GetBuffAttribute(eBUFFTYPE.ATKBUFF));
+
+		buff.PushBuff(eBUFFTYPE.SHIELD, 50f, 0f);
+		float hit = -30f;
+		buff.ShieldHp(ref hit);
+		Assert.True(buff.IsEquals(eBUFFTYPE.SHIELD));
+		buff.ShieldHp(ref hit);
+		Assert.False(buff.IsEquals(eBUFFTYPE.SHIELD));
+
+		Run(buff.Update, 19.5f);
+		Assert.True(buff.IsEquals(eBUFFTYPE.ATKBUFF));
+		Run(buff.Update, 0.6f);
+		Assert.False(buff.IsEquals(eBUFFTYPE.ATKBUFF));
+
+		SkillData stun = new SkillData { iType_ = (int)eSKILLTYPE.DEBUFF, iID_ = (int)eDEBUFFTYPE.STERN, icon_ = "stun" };
+		cDeBuffControl debuff = new cDeBuffControl(new List<cMover>());
+		debuff.PushDebuff(stun, 10f, 0f, null);
+		Assert.False(debuff.IsImpossoble());
+		debuff.PushDebuff(stun, 10f, 2f, null);
+		Assert.True(debuff.IsImpossoble());
+		Assert.Equal("skill_stun", debuff.GetDeBuffIcon(eDEBUFFTYPE.STERN));
+		Run(debuff.Update, 2.1f);
+		Assert.False(debuff.IsImpossoble());
+	}
+}
