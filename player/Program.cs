@@ -116,7 +116,10 @@ static class Program
 		}
 		case "swipe":
 		{
-			Vector3 d = arg == "left" ? new Vector3(-1, 0, 0) : arg == "right" ? new Vector3(1, 0, 0) : arg == "up" ? new Vector3(0, 1, 0) : new Vector3(0, -1, 0);
+			// "up-right" and the like: a diagonal drag (the Swife scheme reads diagonals on the isometric board)
+			Vector3 d = Vector3.zero;
+			foreach (string part in arg.Split('-'))
+				d += part == "left" ? new Vector3(-1, 0, 0) : part == "right" ? new Vector3(1, 0, 0) : part == "up" ? new Vector3(0, 1, 0) : new Vector3(0, -1, 0);
 			Drag(new Vector3(UnityHost.ScreenWidth / 2, UnityHost.ScreenHeight / 2, 0), d * 300);
 			break;
 		}
