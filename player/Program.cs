@@ -194,6 +194,9 @@ static class Program
 		foreach (GameObject root in UnityHost.Roots)
 			foreach (GameObject go in All(root))
 			{
+				cItemBox box = go.GetComponent<cItemBox>();
+				if (box != null && go.activeInHierarchy)
+					Console.WriteLine("  itembox " + go.GetComponentInChildren<UISprite>().spriteName + " tile " + TileAt(go.transform.localPosition));
 				cUnit unit = go.GetComponent<cUnit>();
 				if (unit == null || !go.activeInHierarchy || unit.Info == null) continue;
 				string chain = unit.Mover == null || !unit.Mover.IsConnect ? "" : MoverManager.Inst.mainCharacter_ == unit ? " leader" : " chain";
@@ -202,6 +205,18 @@ static class Program
 			}
 		cBaseMaptool tool = UnityEngine.Object.FindObjectOfType(typeof(cBaseMaptool)) as cBaseMaptool;
 		if (tool != null) MapTiles();
+	}
+
+	// The board tile an item box stands on (FightManager puts a box at its tile's GetPosition()).
+	static int TileAt(Vector3 position)
+	{
+		cTile board = MoverManager.Inst.TileObject;
+		for (int i = 0; board != null && board.GetTileObject(i) != null; i++)
+		{
+			Vector3 d = board.GetTileObject(i).GetPosition() - position;
+			if (Math.Abs(d.x) < 1f && Math.Abs(d.y) < 1f) return i;
+		}
+		return -1;
 	}
 
 	// The map tool's board: one row of 18 tile types per line.

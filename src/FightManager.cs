@@ -161,8 +161,7 @@ public class FightManager
             }
         }
         else if (_type == eGetRewardScore.Potion) {
-                // Potion drops always use the first potion in the list, not a random one.
-                ItemBaseData pItemInfo = potionList_[0];
+                ItemBaseData pItemInfo = Local.RandomValueList(potionList_);
                 if (pItemInfo == null) {
                     return;
                 }

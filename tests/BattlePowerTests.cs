@@ -26,31 +26,28 @@ public class BattlePowerTests
 		return new ItemBaseData { Iindex_ = id, iSort_ = sort, itemType_ = type, iID_ = subId, fAttribute_ = attribute, iTargetCnt_ = charges, hitID_ = "Powerup1" };
 	}
 
-	// Upgrades and owned heroes for a strong party; --seed 20 and these taps (two-button steering,
-	// recorded) lead to a ring box, then a second knight that evolves the leader.
+	// Upgrades and owned heroes for a strong party.
 	const string Prefs = "int\tATK\t40\nint\tHP\t40\nint\tLINKCOUNT\t4\nint\tHIDDEN_COME\t14\n"
 		+ "int\tHero_10003\t10003\nint\tHero_10004\t10004\nint\tHero_30001\t30001\n";
-	const string R = "touch 1000 360\n", L = "touch 280 360\n";
 
 	[Fact]
-	public void TheLeaderPicksUpARingThenAnEvolvedKnightCastsWarCry()
+	public void TheLeaderPicksUpAnAmuletThenAnEvolvedKnightCastsWarCry()
 	{
 		using (GameRun run = new GameRun())
 		{
 			Directory.CreateDirectory(run.Prefs);
 			File.WriteAllText(Path.Combine(run.Prefs, "PlayerPrefs.txt"), Prefs);
-			string[] s = run.Play("wait 6\ntap ButtonAdventure\nwait 1\ntap ButtonStart\nwait 5\ntap TwoButton\ntap ButtonComplete\n"
-				+ "wait 3.2\n" + L + "wait 0.2\n" + L + "wait 5.3\n" + R + "wait 3.9\n" + R + "wait 0.3\n" + R + "wait 3.4\n" + R
-				+ "wait 0.2\n" + L + "wait 0.2\n" + L + "wait 0.8\nscreen\nwait 0.1\nscreen\ntap EquipSlot3\nscreen\n"
-				+ "wait 0.2\n" + R + "wait 0.2\n" + R + "wait 3.6\nscreen\nwait 1.4\n" + L + "wait 0.3\n" + L + "wait 0.1\nscreen\n",
-				"--seed 20").Split("> screen");
+			// The pilot steers to item boxes first. Which item drops is luck: on seed 1 the first equip box holds the
+			// Guard Amulet (about 12 battle seconds in), then a second Knight joins the Knight leader.
+			Pilot pilot = new Pilot(run, 1) { Boxes = true };
+			string s = pilot.Fly(60, x => x.Contains("Icon <equip_"));
+			Assert.Contains("Icon <equip_amulet>\n  Count: 10", s);
+			s = run.Send("tap EquipSlot2\nscreen");
+			Assert.Contains("Title: Guard Amulet\n  Desc: Lends weight to critical hits | [fffd3c]Critical multiplier 0.1", s);
 
-			Assert.DoesNotContain("equip_", s[1]);
-			Assert.Contains("Icon <equip_ring2>\n  Count: 15", s[2]);
-			Assert.Contains("Title: Wind Ring\n  Desc: Helps dodge attacks better | [fffd3c]Dodge 8", s[3]);
-			Assert.Contains("SkillName: [fffd3c]War Cry", s[4]);
-			Assert.Contains("unit cHero Knight Commander tile 101 hp 2205/2205 leader", s[4]);
-			Assert.Contains("Icon <skill_warcry>", s[5]);
+			s = pilot.Fly(60, x => x.Contains("SkillName: [fffd3c]War Cry"));
+			Assert.Matches(@"unit cHero Knight Commander tile \d+ hp (\d+)/\1 leader", s);
+			Assert.NotNull(pilot.Fly(5, x => x.Contains("Icon <skill_warcry>")));
 		}
 	}
 

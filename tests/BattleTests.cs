@@ -1,7 +1,6 @@
-using System.Globalization;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -10,32 +9,7 @@ using Xunit;
 public class BattleTests
 {
 	// Lobby -> StoryMode card -> battle; a first run gets the control selector: the VirtualButton pad.
-	const string Start = "wait 6\ntap ButtonAdventure\nwait 1\ntap ButtonStart\nwait 5\ntap VirtualButton\ntap ButtonComplete\n";
-
-	// Stage 10101 on seed 1, recorded by steering from what `screen` showed (any change to the battle's use of
-	// randomness asks for a new recording): a pad button (L U D R), C the leader change, S a screen, W nothing;
-	// then the frames to wait (30 a second).
-	const string Stage1Path = "S L20 R20 L20 R20 L12 R56 D20 R12 L8 R4 L8 R8 L12 R4 S U120 R8 L8 R8 L4 R8 L4 R8 L4 R8 L4 R8 L4 R8 L4 R8 L4 R4 L4 R12 L4 S268 D132 U4 S D96 R8 U36 L4 S4 U156 R96 S92 D4 R4 D84 L28 D120 L4 U92 L28 S132 U104 R148 U4 L48 D8 R76 D192 R4 U140 L52 S72 D100 R44 U80 L16 D8 R4 D248 L48 U28 S R100 U28 L128 D36 S8 R40 U92 R4 S4 U8 R20 D8 L16 D4 R28 D4 L48 D16 L4 D32 R80 U60 L32 D4 L20 D8 R60 D36 L20 U8 L36 U8 R20 U60 L64 U32 L24 U8 R36 D100 R4 U44 R4 D32 R84 U4 L176 U8 R220 U152 L64 D4 R40 U20 L8 D20 R8 D92 L88 D4 R40 D24 R8 U92 C S68 C S4 L4 D176 R8 U76 L200 U20 R152 D88 L88 U48 R70 S";
-
-	static string Commands(string path)
-	{
-		StringBuilder sb = new StringBuilder();
-		foreach (string token in path.Split(' '))
-		{
-			switch (token[0])
-			{
-			case 'L': sb.Append("touch 1040 190\n"); break;
-			case 'U': sb.Append("touch 1180 190\n"); break;
-			case 'D': sb.Append("touch 1040 70\n"); break;
-			case 'R': sb.Append("touch 1180 70\n"); break;
-			case 'C': sb.Append("tap ButtonLeaderChange\n"); break;
-			case 'S': sb.Append("screen\n"); break;
-			}
-			if (token.Length > 1)
-				sb.Append("wait ").Append((int.Parse(token.Substring(1)) / 30.0).ToString("0.####", CultureInfo.InvariantCulture)).Append('\n');
-		}
-		return sb.ToString();
-	}
+	const string Start = Pilot.Start + "\n";
 
 	static string Leader(string screen)
 	{
@@ -48,14 +22,21 @@ public class BattleTests
 	{
 		using (GameRun run = new GameRun())
 		{
-			string output = run.Play(Start + Commands(Stage1Path) + "wait 8\nscreen\n");
-			Assert.DoesNotContain("no active button", output);
-			Assert.Contains("LinkText: 3/4", output);
-			Assert.Contains("WaveNowText: 2", output);
-			Assert.Contains("BossName: Slime King", output);
-			Assert.Contains("BannerText: StageClear!", output);
-			string[] screens = output.Split("> screen");
-			Assert.Contains("[GameResult]", screens[screens.Length - 1]);
+			// Stage 10101 steered by the pilot. Seed 19: a third hero joins and the stage clears in about 120 battle
+			// seconds (the pilot clears most seeds, but some take over 250 s or lose the leader).
+			Pilot pilot = new Pilot(run, 19);
+			bool linked = false, wave2 = false, boss = false;
+			string clear = pilot.Fly(200, s =>
+			{
+				linked |= s.Contains("LinkText: 3/4");
+				wave2 |= s.Contains("WaveNowText: 2");
+				boss |= s.Contains("BossName: Slime King");
+				return s.Contains("BannerText: StageClear!") || s.Contains("[GameResult]");
+			});
+			Assert.Contains("BannerText: StageClear!", clear);
+			Assert.True(linked && wave2 && boss);
+			run.Send("wait 8");
+			Assert.Contains("[GameResult]", run.Send("screen"));
 			// The clear makes the next stage the lobby's current one.
 			Assert.Contains("int\tNow_MapIndex\t1", File.ReadAllText(Path.Combine(run.Prefs, "PlayerPrefs.txt")));
 		}
@@ -66,17 +47,21 @@ public class BattleTests
 	{
 		using (GameRun run = new GameRun())
 		{
-			// The stage path up to its fifth screen: the Knight leads, the Cleric follows (2/4).
-			string path = string.Join(" ", Stage1Path.Split(' ').Take(46));
-			string[] s = run.Play(Start + Commands(path) + "tap ButtonLeaderChange\nscreen\n"
-				+ string.Concat(Enumerable.Repeat("wait 0.2\nscreen\n", 7))).Split("> screen");
-			Assert.Matches(@"unit cHero Knight tile \d+ hp \S+ leader", s[5]);
-			Assert.Matches(@"unit cHero Knight tile \d+ hp \S+ chain", s[6]);
-			Assert.Matches(@"unit cHero Cleric tile \d+ hp \S+ leader", s[6]);
+			// Flown until a second hero follows the leader (2/4) and its joining skill is over.
+			Pilot pilot = new Pilot(run, 1);
+			string two = pilot.Fly(60, s => s.Contains("LinkText: 2/4") && s.Contains(" chain\n") && !s.Contains("SkillName:"));
+			Assert.NotNull(two);
+			string old = Regex.Match(two, @"unit cHero (.+) tile \d+ hp \S+ leader").Groups[1].Value;
+			string next = Regex.Match(two, @"unit cHero (.+) tile \d+ hp \S+ chain").Groups[1].Value;
+			run.Send("tap ButtonLeaderChange");
+			List<string> s = new List<string>();
+			pilot.Fly(2.4f, x => { s.Add(x); return false; });
+			Assert.Matches("unit cHero " + old + @" tile \d+ hp \S+ chain", s[0]);
+			Assert.Matches("unit cHero " + next + @" tile \d+ hp \S+ leader", s[0]);
 			// The old leader walks where the new one walked (it turns with it), not on by itself.
-			string[] led = s.Skip(6).Select(x => Regex.Match(x, @"Cleric tile (\d+)").Groups[1].Value).ToArray();
-			for (int i = 7; i < s.Length; i++)
-				Assert.Contains(Regex.Match(s[i], @"Knight tile (\d+)").Groups[1].Value, led);
+			string[] led = s.Select(x => Regex.Match(x, next + @" tile (\d+)").Groups[1].Value).ToArray();
+			foreach (string x in s.Skip(1))
+				Assert.Contains(Regex.Match(x, old + @" tile (\d+)").Groups[1].Value, led);
 		}
 	}
 
