@@ -157,15 +157,19 @@ static class Program
 		return (go.transform.parent != null ? PathOf(go.transform.parent.gameObject) : "") + "/" + go.name;
 	}
 
-	// The last active button whose name (or path ending, "Row3/Buy") matches.
-	static void Tap(string name)
+	// The n-th active button (counted from 1 in the order `screen` prints; the last without a number) whose name
+	// (or path ending, "Row3/Buy") matches.
+	static void Tap(string arg)
 	{
+		string[] w = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		string name = w[0];
+		int n = w.Length > 1 ? int.Parse(w[1]) : 0, found = 0;
 		UIButton button = null;
 		foreach (GameObject root in UnityHost.Roots)
 			foreach (GameObject go in All(root))
-				if (PathOf(go).EndsWith("/" + name) && go.activeInHierarchy && go.GetComponent<UIButton>() != null)
+				if (PathOf(go).EndsWith("/" + name) && go.activeInHierarchy && go.GetComponent<UIButton>() != null && (n == 0 || ++found == n))
 					button = go.GetComponent<UIButton>();
-		if (button == null) { Console.WriteLine("no active button " + name); return; }
+		if (button == null) { Console.WriteLine("no active button " + arg); return; }
 		button.Click();
 		UnityHost.Frame();
 	}

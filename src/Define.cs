@@ -202,7 +202,7 @@ public enum eGAMESTARTTYPE
 /// Saved as an int ("CONTROLTYPE"); a first run reads 0, so 0 is Swife: the battle then opens the
 /// control selector and the player picks a scheme. None is -1: it is never loaded back
 /// (SaveInfo.LoadControl keeps only values >= 0) and has no hint widget in the battle screen.
-/// Indexes the selector markers and the battle hints (index 0 is not toggled by the hint loop).
+/// Indexes the selector markers and the battle hints (uGameProgress.ControllTutorial toggles every index from 0).
 /// </summary>
 public enum eCONTROLTYPE
 {
@@ -496,9 +496,13 @@ public enum eUNITCLASS
     MAX,
 }
 
+/// <summary>
+/// Quest options (iOption_) and mission reports read these values: 0 is "any enemy", so the types start at 1
+/// (cEnemy reports a boss or wave-leader kill as 1).
+/// </summary>
 public enum eENEMYTYPE
 {
-    Boss = 0,
+    Boss = 1,
     Slime,
     Pirate,
     Clown,

@@ -359,8 +359,19 @@ public class cGameScene : cBaseScene
     }//func : Control2Button
     void Control4Button()
     {
-        
-    }
+        Vector3 v   = CameraManager.Instance.uCam.ScreenToWorldPoint(Input.mousePosition);
+        Ray2D   ray = new Ray2D(v, Vector2.zero);
+        RaycastHit2D hit = Physics2D.Raycast(ray.origin, ray.direction, .1f);
+
+        //! 버튼이 안 눌렸을 때만: 화면 4분면이 대각선 방향 (스와이프와 같이 위오른쪽 UP, 위왼쪽 LEFT, 아래오른쪽 RIGHT, 아래왼쪽 DOWN)
+        if (hit.collider == null && this.pMoverMgr_.mainMover_ != null)
+        {
+            if (v.y > 0.0f)
+                this.pMoverMgr_.mainMover_.UpdateDirection(v.x > 0.0f ? eDIRECTION.UP : eDIRECTION.LEFT);
+            else
+                this.pMoverMgr_.mainMover_.UpdateDirection(v.x > 0.0f ? eDIRECTION.RIGHT : eDIRECTION.DOWN);
+        }
+    }//func : Control4Button
     void ControlVirtualButton()
     {
         Vector3 v   = CameraManager.Instance.uCam.ScreenToWorldPoint(Input.mousePosition);

@@ -18,6 +18,7 @@ public static class gMission
         iLevel  = new int[_iCount];
         iCount  = new int[_iCount];
         isNew_  = new bool[_iCount];
+        iNewCount_ = 0;
         for (int i=0;i<_iCount;++i)
         {
             isNew_[i] = false;

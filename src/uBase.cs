@@ -64,7 +64,8 @@ public abstract class uBase : MonoBehaviour
         eType.LobbyCreator, eType.LobbyIntro, eType.GameNewHero, eType.GameHeroList };
 
     /// <summary>
-    /// 늘 떠 있는 표시창과, 끝까지 골라야 하는 조작 선택창: 뒤로가기 대상으로 기록하지 않는다
+    /// 늘 떠 있는 표시창과, 끝까지 골라야 하는 조작 선택창: 뒤로가기 대상으로 기록하지 않는다.
+    /// 옵션 없이 뜬 선택창(전투 시작 전)은 팝업으로 기록해 뒤로가기를 삼킨다 (BackEvent): 씬이 그 위에 일시정지를 열지 않게
     /// </summary>
     static readonly eType[] untrackedTypes_ = { eType.CommonInven, eType.CommonLoading, eType.CommonAlertView,
         eType.CommonAlertHide, eType.COmmonGlitter, eType.ControllSelector, eType.LogoSplash, eType.LobbyLogo,
@@ -110,7 +111,8 @@ public abstract class uBase : MonoBehaviour
     {
         go_.SetActive(true);
 
-        if (Array.IndexOf(popupTypes_, type_) >= 0)
+        if (Array.IndexOf(popupTypes_, type_) >= 0
+            || (type_ == eType.ControllSelector && !UiManager.Instance.IsActive(eType.CommonOption)))
             GraphicSystem.curruntPopupType_ = type_;
         else if (Array.IndexOf(untrackedTypes_, type_) < 0)
             GraphicSystem.curruntUiType_ = type_;
@@ -132,7 +134,8 @@ public abstract class uBase : MonoBehaviour
     /// </summary>
     public virtual bool BackEvent()
     {
-        ButtonBack();
+        if (type_ != eType.ControllSelector)
+            ButtonBack();
         return true;
     }
 

@@ -218,6 +218,14 @@ public class uGameScore : uBase
             foreach (MapData map in nMonoSingleton<DataTable>.Instance.mapTable_.Values) {
                 if (map.type_ == eSTAGETYPE.NORMAL) SaveInfo.AddHaveMap(map.Iindex_);
             }
+            // Missions, artifacts, achievements and the control scheme read the emptied saves as at load.
+            gMission.InitMission(nMonoSingleton<DataTable>.Instance.questTable_.Count);
+            foreach (QuestData quest in nMonoSingleton<DataTable>.Instance.questTable_.Values) {
+                gMission.InitMission(quest);
+            }
+            gArtifact.InitArtifact(nMonoSingleton<DataTable>.Instance.artifactList_);
+            gArtifact.NewClear();
+            nMonoSingleton<DataTable>.Instance.GameDataLoad();
 
             UnityAdsCustom.Inst.ResetAds();
 

@@ -43,6 +43,26 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void FourButtonQuartersTurnTheLeaderEachWayAndItLinksAHero()
+	{
+		using (GameRun run = new GameRun())
+		{
+			Pilot pilot = new Pilot(run, 1, fourButtons: true);
+			HashSet<int> steps = new HashSet<int>();
+			int last = -1;
+			string two = pilot.Fly(60, s =>
+			{
+				string tile = Leader(s);
+				if (tile != null && last >= 0 && int.Parse(tile) != last) steps.Add(int.Parse(tile) - last);
+				if (tile != null) last = int.Parse(tile);
+				return s.Contains("LinkText: 2/4");
+			});
+			Assert.NotNull(two);
+			Assert.Superset(new HashSet<int> { -18, -1, 1, 18 }, steps);
+		}
+	}
+
+	[Fact]
 	public void LeaderChangeSendsTheLeaderToTheTailWhereItFollowsTheNewOne()
 	{
 		using (GameRun run = new GameRun())

@@ -63,7 +63,7 @@ public class MissionTests
 			try
 			{
 				table.questTable_.Clear();
-				int[] ids = { 10101, 10103, 10301 };
+				int[] ids = { 10101, 10103, 10301, 10102 };
 				for (int i = 0; i < ids.Length; i++)
 					table.questTable_[ids[i]] = new QuestData { Iindex_ = ids[i], iSort_ = i, iNeed_ = 2, isShow_ = true };
 				gMission.InitMission(ids.Length);
@@ -73,16 +73,17 @@ public class MissionTests
 				gMission.AddMission(eQUESTTYPE.Kill, (int)eENEMYTYPE.Orc);
 				gMission.AddMission(eQUESTTYPE.Kill, (int)eENEMYTYPE.Slime);
 				gMission.AddMission(eQUESTTYPE.ItemUse, 1);
-				Assert.Equal(new[] { 3, 2, 1 }, new[] { gMission.GetCount(0), gMission.GetCount(1), gMission.GetCount(2) });
+				gMission.AddMission(eQUESTTYPE.Kill, 1);   // a boss (or wave leader) kill as cEnemy reports it: the boss mission, not the slimes'
+				Assert.Equal(new[] { 4, 2, 1, 1 }, new[] { gMission.GetCount(0), gMission.GetCount(1), gMission.GetCount(2), gMission.GetCount(3) });
 				Assert.Equal(2, gMission.NewCount);
-				Assert.Equal(3, PlayerPrefs.GetInt("Mission_10101"));
+				Assert.Equal(4, PlayerPrefs.GetInt("Mission_10101"));
 
 				// A claim takes the level's target (2 x 1) and keeps the rest; the next target is 2 x 2.
 				QuestData kill = table.questTable_[10101];
 				gMission.SetNew(kill, false);
 				gMission.SetCount(kill);
 				gMission.SetLevel(kill);
-				Assert.Equal(1, gMission.GetCount(0));
+				Assert.Equal(2, gMission.GetCount(0));
 				Assert.Equal(2, PlayerPrefs.GetInt("Mission_Level_10101"));
 				Assert.Equal(1, gMission.NewCount);
 			}

@@ -14,19 +14,23 @@ public sealed class Pilot
 	// Directions LEFT, UP, RIGHT, DOWN (turning back is +2): the pad's touch (VirtualButton1, 2, 4, 3) and the step
 	// on the 18 x 18 board.
 	static readonly string[] Touch = { "touch 1040 190", "touch 1180 190", "touch 1180 70", "touch 1040 70" };
+	// The four-button scheme: a quarter of the screen, read diagonally (up-left LEFT, up-right UP, down-right RIGHT, down-left DOWN).
+	static readonly string[] Quarters = { "touch 320 540", "touch 960 540", "touch 960 180", "touch 320 180" };
 	static readonly int[] Dr = { 0, -1, 0, 1 }, Dc = { -1, 0, 1, 0 };
 
 	readonly GameRun run_;
+	readonly string[] touch_;
 	public bool Boxes;               // steer to item boxes first
 	public float Time;               // battle seconds flown
 	int cur_ = 2, pending_ = 2, last_ = 171;   // heading, the turn asked for the next tile (RIGHT from the start tile)
 	float swapped_ = -9;
 
-	public Pilot(GameRun run, int seed)
+	public Pilot(GameRun run, int seed, bool fourButtons = false)
 	{
 		run_ = run;
+		touch_ = fourButtons ? Quarters : Touch;
 		run.Start(seed);
-		foreach (string c in Start.Split('\n')) run.Send(c);
+		foreach (string c in (fourButtons ? Start.Replace("VirtualButton", "FourButton") : Start).Split('\n')) run.Send(c);
 	}
 
 	// Flies until a screen meets `done` (returned) or `seconds` of battle time pass (null); a screen each `step` s.
@@ -87,7 +91,7 @@ public sealed class Pilot
 		if (best >= 0 && best != pending_)
 		{
 			pending_ = best;
-			run_.Send(Touch[best]);
+			run_.Send(touch_[best]);
 			Time += 0.2f;
 			return true;
 		}

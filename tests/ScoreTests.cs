@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Score screen: lifetime totals, the data reset (the lobby and a battle still work after it), the how-to intro.
+// Score screen: lifetime totals, the data reset (the game is a fresh save's: lobby lists, control selector, battle), the how-to intro.
 public class ScoreTests
 {
 	[Fact]
@@ -10,19 +10,29 @@ public class ScoreTests
 	{
 		using (GameRun run = new GameRun())
 		{
+			// Earlier play left a mission count, a cleared achievement and a found artifact.
+			Directory.CreateDirectory(run.Prefs);
+			File.WriteAllText(Path.Combine(run.Prefs, "PlayerPrefs.txt"), "int\tMission_10101\t20\nint\tAchieve_ClearStage1\t1\nint\tArtifactList_2\t2\n");
 			string[] s = run.Play("wait 6\ntap ButtonAdventure\nwait 1\ntap ButtonStart\nwait 5\ntap TwoButton\ntap ButtonComplete\nwait 40\n"
 				+ "tap ButtonExit\nwait 8\nkey escape\nwait 1\ntap ButtonScoreInfomation\nwait 1\nscreen\n"
 				+ "tap ButtonDataReset\nwait 1\ntap Yes\nwait 1\nscreen\n"
-				+ "tap ButtonBack\nwait 1\ntap ButtonAdventure\nwait 1\ntap ButtonStart\nwait 5\nscreen\n").Split("> screen");
+				+ "tap ButtonBack\nwait 1\ntap ButtonQuestList\nwait 1\nscreen\ntap M2\nwait 1\nscreen\nkey escape\nwait 1\ntap ButtonArtifact\nwait 1\nscreen\nkey escape\nwait 1\n"
+				+ "tap ButtonAdventure\nwait 1\ntap ButtonStart\nwait 5\nscreen\ntap VirtualButton\ntap ButtonComplete\nwait 1\nscreen\n").Split("> screen");
 
 			Assert.Contains("TitleText: Total dungeons\n  ScoreText: 1", s[1].Replace("\r", ""));
 			// Yes: every row reads 0 and the game service's achievements are reset.
 			Assert.Contains("[social] achievements reset", s[1]);
 			Assert.Contains("TitleText: Total dungeons\n  ScoreText: 0", s[2].Replace("\r", ""));
 			Assert.DoesNotMatch(@"ScoreText: [1-9]", s[2].Substring(s[2].IndexOf("[GameScore]")));
-			// The first stage is owned again and its starter leads the new battle.
-			Assert.Contains("[GameProgress]", s[3]);
-			Assert.Contains(" leader", s[3]);
+			// Missions, achievements and artifacts read the emptied saves: nothing counted, claimable or found.
+			Assert.Contains("Defeat monsters[fffd3c] 0/20", s[3]);
+			Assert.DoesNotContain("GameQuestNew", s[3]);
+			Assert.Contains("Stage 1 cleared\n  SprReward <Img_Miracle>\n  RewardText: [3ae0da]5\n  SprBlock", s[4].Replace("\r", ""));
+			Assert.DoesNotMatch(@"ArtifactLevel: [1-9]", s[5]);
+			// The first stage is owned again; as on a fresh save the control selector opens, and its starter leads.
+			Assert.Contains("[ControlSelector]", s[6]);
+			Assert.Contains("[GameProgress]", s[7]);
+			Assert.Contains(" leader", s[7]);
 		}
 	}
 

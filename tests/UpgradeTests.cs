@@ -2,7 +2,7 @@ using System.IO;
 using Xunit;
 
 // Upgrades: a level costs the row's price x the level, paid and saved; the hidden hero is bought once.
-// A tap hits the last active button of a name, so each tab's last row is the one bought.
+// A tap hits the last active button of a name, or the n-th (`tap <name> <n>`).
 public class UpgradeTests
 {
 	static string Prefs(GameRun run)
@@ -52,7 +52,8 @@ public class UpgradeTests
 			File.WriteAllText(Path.Combine(run.Prefs, "PlayerPrefs.txt"),
 				"int\tITEM9\t4\nint\tRANKTIME\t10\nstring\tGold\t1000\nstring\tMiracle\t100\n");
 			string[] s = run.Play("wait 6\ntap ButtonItemLagacy\nwait 0.5\nscreen\ntap UpgradeLagacy\nwait 0.5\nscreen\n"
-				+ "tap M3\nwait 0.3\nscreen\ntap UpgradeLagacy\nwait 0.5\nscreen\n").Split("> screen");
+				+ "tap M3\nwait 0.3\nscreen\ntap UpgradeLagacy\nwait 0.5\nscreen\n"
+				+ "tap M1\nwait 0.3\ntap UpgradeLagacy 1\nwait 0.5\nscreen\ntap UpgradeLagacy 2\nwait 0.5\nscreen\ntap UpgradeLagacy 99\n").Split("> screen");
 
 			Assert.Contains("UpgradeLevelText: [fffd3c]MAX", s[1]);
 			Assert.Contains("Text: Already at the top level", s[2]);
@@ -63,10 +64,18 @@ public class UpgradeTests
 			Assert.Contains("UpgradeLevelText: [fffd3c]Lv.5", s[4]);
 			Assert.Contains("UpgradeText: [ffd02d]150", s[4]);
 
+			// `tap <name> <n>` reaches the first rows: Melee Attack (50), then Ranged Attack; past the rows, no button.
+			Assert.Contains("Text: Upgrade : [2ff23c]Melee Attack", s[5]);
+			Assert.Contains("GoldText: [ffd02d]830", s[5]);
+			Assert.Contains("Text: Upgrade : [2ff23c]Ranged Attack", s[6]);
+			Assert.Contains("no active button UpgradeLagacy 99", s[6]);
+
 			string prefs = Prefs(run);
 			Assert.Contains("int\tRANKTIME\t10", prefs);
 			Assert.Contains("int\tITEM9\t5", prefs);
-			Assert.Contains("string\tGold\t880", prefs);
+			Assert.Contains("int\tATK\t2", prefs);
+			Assert.Contains("int\tBOW\t2", prefs);
+			Assert.Contains("string\tGold\t780", prefs);
 		}
 	}
 }
