@@ -138,6 +138,7 @@ public class CameraManager : nMonoSingleton<CameraManager> {
 	{
 		// Zero or a negative duration falls back to the 1.2 second default.
 		fMaxTime_ = (_fMax > 0.0f ? _fMax : fDefaultMaxTime_);
+		fFrame_ = 0.0f;
 
 		switch (_camera) 
 		{

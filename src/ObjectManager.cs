@@ -106,6 +106,8 @@ public class ObjectManager : nMonoSingleton<ObjectManager>
     public GameObject LoadParticleObject(ePARTICLE _ID, GameObject _pParent = null)
     {
         GameObject gameObject = LoadObject("Particle/" + _ID.ToString());
+        if (gameObject == null)
+            return null;
         
         if (_pParent)
             Local.AddChildNGUI(_pParent.gameObject, gameObject);

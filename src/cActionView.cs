@@ -41,6 +41,7 @@ public class cActionView : cBasePools
 
         // Resets the drift so each reuse starts from the position saved in Awake.
         spr_Back_.transform.localPosition = vDefaultPos_;
+        CancelInvoke("ActionEnd");
         Invoke("ActionEnd", 1.2f);
     }
 

@@ -73,7 +73,6 @@ public class cBoundsUpdown : MonoBehaviour
                 if (isInfinite_ == false)
                 {
                     isBoundsEnd_ = true;
-                    return;
                 }
 
             }

@@ -104,8 +104,7 @@ public class cEffect : cBaseObject
             _vRot = EffectInfo.vRot_;
             _vScale = EffectInfo.vScale_;
 
-            // This writes the field directly, so the cached wait still uses the previous interval.
-            fFrame_ = EffectInfo.fTime_;
+            Frame = EffectInfo.fTime_;
 
             if (EffectInfo.iCount_ <= 0)
             {
@@ -185,6 +184,7 @@ public class cEffect : cBaseObject
             if(cb_ != null)
                 cb_(null);
         }
+        cb_ = null;
 
         CancelInvoke("DestroyEffect");
         Destroy(go_, 0.1f);

@@ -7,7 +7,7 @@ public class cEffectAura : cEffect
         base.Awake();
 
         isInfinited_ = true;
-        fFrame_ = 0.1f;
+        Frame = 0.1f;
     }
 
     protected override void Update()

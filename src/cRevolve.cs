@@ -27,7 +27,7 @@ public class cRevolve : cBaseObject
 			else if ( pSprites_[i].name == "List2" )
 				pSprites_[i].transform.localPosition = new Vector3(sPosition_, -sPosition_, 0f);
 			else if ( pSprites_[i].name == "List3" )
-				pSprites_[i].transform.localPosition = new Vector3(-sPosition_, sPosition_, 0f);
+				pSprites_[i].transform.localPosition = new Vector3(-sPosition_, -sPosition_, 0f);
 		}
 	}
 

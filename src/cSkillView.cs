@@ -49,6 +49,7 @@ public class cSkillView : cBasePools
 
         spr_Skill_.spriteName = _spriteName;
 
+        CancelInvoke("Hide");
         Invoke("Hide", 1);
     }
 
@@ -70,6 +71,7 @@ public class cSkillView : cBasePools
 
         lbl_Text_.text = _text;
 
+        CancelInvoke("Hide");
         Invoke("Hide", 1);
     }
 

@@ -99,7 +99,7 @@ public class cUnitHighLight
 			return;
 		trans_.localPosition = Vector3.zero;
 		trans_.localScale = Vector3.one;
-		trans_.localEulerAngles = Vector3.one;
+		trans_.localEulerAngles = Vector3.zero;
 	}
 
 	private void Critical_Ani()

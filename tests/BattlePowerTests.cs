@@ -1,10 +1,12 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 // Battle powers: item boxes fill the equip slots or feed the fever gauge, fever boosts and runs
-// out, skills lay buffs and debuffs that stack and expire.
+// out, skills lay buffs and debuffs that stack and expire; their effects step at the effect table's
+// frame time and end once.
 [Collection("InProcess")]
 public class BattlePowerTests
 {
@@ -149,5 +151,31 @@ public class BattlePowerTests
 		Assert.Equal("skill_stun", debuff.GetDeBuffIcon(eDEBUFFTYPE.STERN));
 		Run(debuff.Update, 2.1f);
 		Assert.False(debuff.IsImpossoble());
+	}
+
+	[Fact]
+	public void AnEffectStepsAtItsTableFrameTimeAndAnAuraLeftWithoutItsUnitEndsOnce()
+	{
+		UnityHost.ProjectRoot = GameRun.Root;
+		DataTable.Instance.effectTable_["Slow1"] = new EffectData { ID_ = "Slow1", iCount_ = 4, fTime_ = 0.2f };
+		cEffect effect = ObjectManager.Instance.LoadEffect("Slow1");
+		// An aura that follows the effect as its unit; its sprite set as a prefab field would be.
+		cEffectAura aura = new GameObject("aura", typeof(UISprite)).AddComponent<cEffectAura>();
+		typeof(cBaseObject).GetField("spriteObj_", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(aura, aura.GetComponent<UISprite>());
+		int ends = 0;
+		aura.SetCharacter(effect);
+		aura.SetEndEvent(unit => ends++);
+		try
+		{
+			// One 0.2 s step in 0.3 s, not four of the prefab's 0.065 s.
+			Run(UnityHost.Frame, 0.3f);
+			Assert.Equal("Slow1_1", effect.GetComponentInChildren<UISprite>().spriteName);
+
+			// The unit is gone: the aura's destroy waits 0.1 s, but its end callback runs once.
+			Object.DestroyImmediate(effect.gameObject);
+			Run(UnityHost.Frame, 0.3f);
+			Assert.Equal(1, ends);
+		}
+		finally { DataTable.Instance.effectTable_.Remove("Slow1"); }
 	}
 }
