@@ -234,7 +234,7 @@ public class AudioManager : nMonoSingleton<AudioManager>
         {
             return;
         }
-        if (_info.sfxID_ == string.Empty || _info.sfxID_ == string.Empty)
+        if (_info.sfxID_ == null || _info.sfxID_ == string.Empty)
         {
             return;
         }

@@ -125,6 +125,8 @@ public class DsParser : MonoBehaviour
 				www.Dispose();
 				
 			}
+			else
+				www.Dispose();
 		}
 	}
 	
@@ -149,6 +151,8 @@ public class DsParser : MonoBehaviour
 				
 				if(tbl.Value != null) tbl.Value(ds);
 			}
+			else
+				www.Dispose();
 		}
 		bLoaded = true;
 	}

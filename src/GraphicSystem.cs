@@ -110,6 +110,13 @@ public class GraphicSystem : nMonoSingleton<GraphicSystem>
                     nMonoSingleton<GameSystem>.Instance.ChangeScene(++curSceneID_);
                 }
                 break;
+
+            case EMessageType.ET_GotoScene:
+                {
+                    UiManager.Instance.Show(uBase.eType.CommonLoading);
+                    nMonoSingleton<GameSystem>.Instance.ChangeScene(((MSG_GotoScene)_msg).sceneId_);
+                }
+                break;
             case EMessageType.ET_CamShake:
                 {
                     Msg_CameraShake cs = (Msg_CameraShake)_msg;

@@ -82,16 +82,16 @@ public static class Local
     }
 
     /// <summary>
-    /// Shortens a number with a letter suffix. Each pass divides by 100, not 1000, so the kept
-    /// value carries one extra digit that the format's literal dot sets off as a decimal. Example:
-    /// 12345 becomes 123, which prints as "12.3 A".
+    /// Shortens a number with a letter suffix. The first pass divides by 100 and each later one by
+    /// 1000, so the kept value carries one extra digit that the format's literal dot sets off as a
+    /// decimal. Example: 12345 becomes 123, which prints as "12.3 A"; 123456 prints as "123.4 A".
     /// </summary>
     public static string NumberingText(long fNumber, bool bSpace = true)
     {
         int iCount = 0;
-        while (fNumber >= 1000)
+        while (fNumber >= (iCount == 0 ? 1000 : 10000))
         {
-            fNumber = fNumber /100;
+            fNumber = fNumber / (iCount == 0 ? 100 : 1000);
             iCount++;
         }
         string strBigNumber = string.Empty;

@@ -73,7 +73,7 @@ public class UnitData : BaseData
     {
     }
     /// <summary>
-    /// The base constructor copies iSort_, and Compare copies everything else.
+    /// The base constructor copies the shared fields, and Compare copies everything.
     /// </summary>
     public UnitData(UnitData _data)
         : base(_data)
@@ -82,13 +82,14 @@ public class UnitData : BaseData
     }
     /// <summary>
     /// Copies _data's fields into this instance. pAttack_ and pSkill_ are shared references, not
-    /// clones, and iAvoide_ and immunityAttack_ are not copied.
+    /// clones.
     /// </summary>
     public virtual void Compare(UnitData _data)
     {
         Iindex_ = _data.Iindex_;
         iName_ = _data.iName_;
         isShow_ = _data.isShow_;
+        iSort_ = _data.iSort_;
         unitType_ = _data.unitType_;
         unitStyle_ = _data.unitStyle_;
         unitClass_ = _data.unitClass_;
@@ -107,6 +108,8 @@ public class UnitData : BaseData
         fMaxHp_ = _data.fMaxHp_;
         fSpeed_ = _data.fSpeed_;
         iCriticalRate_ = _data.iCriticalRate_;
+        iAvoide_ = _data.iAvoide_;
+        immunityAttack_ = _data.immunityAttack_;
         fRatioAtt_ = _data.fRatioAtt_;
         fRatioSkill_ = _data.fRatioSkill_;
         fRatioHp_ = _data.fRatioHp_;

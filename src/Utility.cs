@@ -152,6 +152,10 @@ public class UnityAdsCustom
             };
             Advertisement.Show(_info.placementID_, options);
         }
+        else if (cbResult_ != null)
+        {
+            cbResult_(_info, false);
+        }
 
         // curAds_ is set even when the placement is not ready and no ad is shown, so the callback
         // always reports whichever ad was requested last.

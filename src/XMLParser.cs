@@ -111,7 +111,7 @@ public class XMLParser : MonoBehaviour
 
     float GetAttributeByFloat(string _name, float _fDefault = 0.0f)
     {
-        return (_name != null && _name != string.Empty) ? Convert.ToSingle(_name) : _fDefault;
+        return (_name != null && _name != string.Empty) ? Convert.ToSingle(_name, System.Globalization.CultureInfo.InvariantCulture) : _fDefault;
     }
 
     TalkData TalkData(XmlElement _element)
@@ -130,6 +130,8 @@ public class XMLParser : MonoBehaviour
             TalkInfo info = new TalkInfo();
 
             XmlNode xmlNode = xmlNodeList[i];
+            if (xmlNode.NodeType == XmlNodeType.Comment)
+                continue;
             XmlElement element = (XmlElement)xmlNode;
 
             switch (element.Name)
@@ -183,6 +185,8 @@ public class XMLParser : MonoBehaviour
         for (int i = 0; i < xmlNodeList.Count; i++)
         {
             XmlNode xmlNode = xmlNodeList[i];
+            if (xmlNode.NodeType == XmlNodeType.Comment)
+                continue;
             XmlElement element = (XmlElement)xmlNode;
 
             switch (element.Name)

@@ -1,10 +1,11 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 // Battle powers: item boxes fill the equip slots or feed the fever gauge, fever boosts and runs
-// out, skills lay buffs and debuffs that stack and expire.
+// out, skills lay buffs and debuffs that stack and expire, a unit dodges and resists as its row says.
 [Collection("InProcess")]
 public class BattlePowerTests
 {
@@ -82,6 +83,21 @@ public class BattlePowerTests
 		gear.data_[(int)eEQUIPINDEX.Ring].iCount_ = 1;
 		Assert.Equal(0f, gear.GetAttribute(eEQUIPINDEX.Ring));
 		Assert.False(gear.data_[(int)eEQUIPINDEX.Ring].bSet);
+	}
+
+	// A unit dodges as often as its row says (a boss with 0 never) and shrugs off the style its row names.
+	[Fact]
+	public void AUnitDodgesAndIsImmuneAsItsRowSays()
+	{
+		Saves();
+		gArtifact.InitArtifact(Enumerable.Range(0, 7).Select(i => new ArtifactData { iSort_ = i }).ToList());
+		GameObject res = new GameObject("res", typeof(ResourcesManager));
+		cEnemy boss = nMonoSingleton<ObjectManager>.Instance.LoadBaseObject(eOBJECT.Enemy) as cEnemy;
+		boss.SetInfo(new EnemyData { Iindex_ = 20101, sprite_ = "slimeking", unitType_ = eUNITTYPE.Enemy, unitStyle_ = eUNITSTYLE.Knight, iAvoide_ = 0, immunityAttack_ = eUNITSTYLE.Bow });
+		Assert.Equal(0, boss.GetAvoide());
+		Assert.Equal(eUNITSTYLE.Bow, boss.Info.immunityAttack_);
+		Object.DestroyImmediate(boss.gameObject);
+		Object.DestroyImmediate(res);
 	}
 
 	[Fact]

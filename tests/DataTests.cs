@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -31,5 +32,28 @@ public class DataTests
 		foreach (FieldInfo id in typeof(STRING_UI).GetFields())
 			Assert.NotEqual("NotSystemString", table.GetSystemString((int)id.GetValue(null)));
 		Object.DestroyImmediate(go);
+	}
+
+	// A comment inside a DATA element, and decimals read the same under a comma-decimal culture.
+	[Fact]
+	public void TalkAndEffectRowsLoadPastCommentsAndInAnyCulture()
+	{
+		string root = Path.Combine(Path.GetTempPath(), "xmlroot-" + System.Guid.NewGuid().ToString("N"));
+		string xml = Directory.CreateDirectory(Path.Combine(root, "Assets", "Resources", "Data", "XML")).FullName;
+		File.WriteAllText(Path.Combine(xml, "Talk.xml"), "<TALK><DATA Type=\"TalkStart\" Index=\"1\"><!-- first --><TALK Send=\"10001\" Contens=\"Go!\"/></DATA></TALK>");
+		File.WriteAllText(Path.Combine(xml, "Intro.xml"), "<INTRO/>");
+		File.WriteAllText(Path.Combine(xml, "Effect.xml"), "<EFFECT><DATA Id=\"Big1\"><!-- wide --><SCALE x=\"1.5\"/></DATA></EFFECT>");
+		UnityHost.ProjectRoot = root;
+		DataTable.Instance.Destroy();
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		GameObject go = null;
+		try { go = new GameObject("xml", typeof(XMLParser)); }
+		finally { CultureInfo.CurrentCulture = culture; UnityHost.ProjectRoot = GameRun.Root; }
+
+		Assert.Equal("Go!", DataTable.Instance.GetTalkTable(1).talkList_[0].talk_);
+		Assert.Equal(new Vector3(1.5f, 1, 1), DataTable.Instance.GetEffectTable("Big1").vScale_);
+		Object.DestroyImmediate(go);
+		Directory.Delete(root, true);
 	}
 }

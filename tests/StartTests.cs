@@ -9,10 +9,14 @@ public class StartTests
 	{
 		using (GameRun run = new GameRun())
 		{
+			// A saved six-digit currency shows in thousands with one decimal.
+			Directory.CreateDirectory(run.Prefs);
+			File.WriteAllText(Path.Combine(run.Prefs, "PlayerPrefs.txt"), "string\tMiracle\t123456\n");
 			string screen = run.Play("wait 10\nscreen\n");
 			Assert.Contains("[GameLobby]", screen);
 			Assert.Contains("StageNameText: Stage 1 : Green Fields", screen);
 			Assert.Contains("GoldText: [ffd02d]0", screen);
+			Assert.Contains("MiracleText: [3ae0da]123.4 A", screen);
 		}
 	}
 

@@ -11,6 +11,7 @@ namespace Messaging
         ET_GameStart,
         ET_PrevScene,
         ET_NextScene,
+        ET_GotoScene,
         ET_CamHighLight,
         ET_CamShake,
         ET_KeyEscape,

@@ -45,10 +45,7 @@ namespace Messaging
     {
         public eSCENEID sceneId_;
         public MSG_GotoScene(eSCENEID _id) { sceneId_ = _id; }
-        /// <summary>
-        /// Reports ET_PrevScene, so PushMessege handles it as a step back and ignores sceneId_.
-        /// </summary>
-        public EMessageType ID { get { return EMessageType.ET_PrevScene; } }
+        public EMessageType ID { get { return EMessageType.ET_GotoScene; } }
     }
 
     //----------------------------------------------------------------------------------------
