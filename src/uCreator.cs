@@ -77,8 +77,8 @@ public class uCreator : uBase
         // Scrolls 100 units per second.
         pos.y += Time.deltaTime * 100.0f;
         // Wraps once the list has moved by its full height. With a cell height of 40 and 10
-        // children, it wraps when pos.y + fDefaultY_ reaches 400.
-        if(pos.y + fDefaultY_ >= grid_List_.cellHeight * grid_List_.GetChildList().Count)
+        // children, it wraps when pos.y - fDefaultY_ reaches 400.
+        if(pos.y - fDefaultY_ >= grid_List_.cellHeight * grid_List_.GetChildList().Count)
         {
             pos.y = fDefaultY_;
         }

@@ -242,6 +242,7 @@ public class uGameResult : uBase
 		
 		iResultScore_		= gScore.iPoint_;
 		iResultScoreAdd_	= 0;
+		iProcessIndex_		= 0;
 
 		iResultGold_ 		= gScore.GetNowScore(eGetScroe.Gold);
 		iResultMiracle_		= gScore.GetNowScore(eGetScroe.Miracle);

@@ -139,7 +139,8 @@ public class uGameTalk : uBase
 
     private void CommunicationStart()
     {
-        // Starts over with an empty box; CommunicationStart does not clear lbl_Box_.text itself.
+        // Starts over with an empty box.
+        lbl_Box_.text = string.Empty;
         iTextIndex_ = 0;
         isTalkEnd_ = false;
         talk_ = StartCoroutine(ProcessingTalking());

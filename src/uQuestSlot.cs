@@ -137,7 +137,7 @@ public class uQuestSlot : MonoBehaviour
 
         switch (_data.rewardType_)
         {
-            // Gold and Cash share the gold icon, but on claim a Cash reward pays nothing.
+            // Gold and Cash share the gold icon, and on claim both pay gold.
             case eSHOPBUYTYPE.Gold:
             case eSHOPBUYTYPE.Cash:
                 sprReward_.spriteName = "Img_Gold";
@@ -194,8 +194,8 @@ public class uQuestSlot : MonoBehaviour
 
         gAchieve.RewardAchieve((eACHEIVEMENTTYPE)nMonoSingleton<DataTable>.Instance.acheiveList_.IndexOf(pAcheiveInfo_));
 
-        string GoldMsg = nMonoSingleton<DataTable>.Instance.GetSystemString(110);
-        GoldMsg += " : [ffd02d]" + Local.IntToNumber(gScore.iGold_);
+        string GoldMsg = nMonoSingleton<DataTable>.Instance.GetSystemString(111);
+        GoldMsg += " : [3ae0da]" + Local.IntToNumber(gScore.iMiracle_);
         GraphicSystem.Instance.PushMessege(new MSG_AlertView(GoldMsg, eALERTTYPE.Normal));
 
         nMonoSingleton<AudioManager>.Instance.PlaySfx("Get_Miracle");
@@ -223,7 +223,6 @@ public class uQuestSlot : MonoBehaviour
         switch (pMissionInfo_.rewardType_)
         {
             case eSHOPBUYTYPE.Cash:
-                break;
             case eSHOPBUYTYPE.Gold:
                 gScore.SetScore(eGetScroe.Gold, iReward);
                 sMsg = nMonoSingleton<DataTable>.Instance.GetSystemString(110);
@@ -233,10 +232,8 @@ public class uQuestSlot : MonoBehaviour
                 break;
             case eSHOPBUYTYPE.Miracle:
                 gScore.SetScore(eGetScroe.Miracle, iReward);
-                sMsg = nMonoSingleton<DataTable>.Instance.GetSystemString(110);
-                // This message shows the gold total even though the payout went to the premium
-                // currency.
-                sMsg += " : [ffd02d]" + Local.IntToNumber(gScore.iGold_);
+                sMsg = nMonoSingleton<DataTable>.Instance.GetSystemString(111);
+                sMsg += " : [3ae0da]" + Local.IntToNumber(gScore.iMiracle_);
                 GraphicSystem.Instance.PushMessege(new MSG_AlertView(sMsg, eALERTTYPE.Normal));
                 nMonoSingleton<AudioManager>.Instance.PlaySfx("Get_Miracle");
                 break;

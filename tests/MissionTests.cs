@@ -96,6 +96,33 @@ public class MissionTests
 		}
 
 		[Fact]
+		public void AFinishedCashMissionPaysTheGoldItShows()
+		{
+			UnityHost.ProjectRoot = GameRun.Root;
+			GameObject ui = new GameObject("UiManager", typeof(UiManager));
+			GameObject go = Object.Instantiate(Resources.Load<GameObject>("Prefab/Ui/Clone/QuestSlot"));
+			try
+			{
+				UiManager.Instance.LoadUI<uAlertView>(uBase.eType.CommonAlertView, "Common/AlertView");   // the claim's alert
+				QuestData cash = new QuestData { Iindex_ = 10101, iSort_ = 0, iNeed_ = 2, iReward_ = 30, rewardType_ = eSHOPBUYTYPE.Cash };
+				PlayerPrefs.SetInt("Mission_10101", 2);
+				gMission.InitMission(1);
+				gMission.InitMission(cash);
+				int gold = gScore.iGold_;
+				uQuestSlot slot = go.GetComponent<uQuestSlot>();
+				slot.SetInfo(cash);
+				slot.ButtonGetReward();
+
+				Assert.Equal(gold + 30, gScore.iGold_);
+			}
+			finally
+			{
+				Object.DestroyImmediate(go);
+				Object.DestroyImmediate(ui);
+			}
+		}
+
+		[Fact]
 		public void AReportedAchievementIsReachedLocallyAndSaved()
 		{
 			for (int i = 0; i < 16; i++) gAchieve.LoadAchieve((eACHEIVEMENTTYPE)i);

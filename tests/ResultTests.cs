@@ -73,6 +73,12 @@ public class ResultTests
 				Assert.Equal(3, PlayerPrefs.GetInt("Now_MapIndex"));
 				Assert.Equal(19109, GameSystem.Instance.iMapIndex_);
 				Assert.Equal(19001, GameSystem.Instance.iStarter_);
+
+				// The same screen shown for a next match counts that match's rows afresh.
+				gScore.SetScore(eGetScroe.KillMonster, 4);
+				result.ProcessStart();
+				for (int i = 0; i < 200; i++) UnityHost.Frame();
+				Assert.Equal("[fffd3c]+4", System.Array.Find(go.GetComponentsInChildren<UILabel>(true), l => l.name == "ScoreAddText").text);
 			}
 			finally
 			{

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Score screen: lifetime totals, the data reset (the game is a fresh save's: lobby lists, control selector, battle), the how-to intro.
+// Score screen: lifetime totals, the data reset (the game is a fresh save's: lobby lists, control selector, battle), the how-to intro, the credits.
 public class ScoreTests
 {
 	[Fact]
@@ -52,6 +52,26 @@ public class ScoreTests
 	[Collection("InProcess")]
 	public class Rules
 	{
+		[Fact]
+		public void TheCreditsListWrapsOnceItHasMovedItsFullHeight()
+		{
+			UnityHost.ProjectRoot = GameRun.Root;
+			Transform list = Resources.Load<GameObject>("Prefab/Ui/Lobby/Creator").transform.Find("List");
+			list.localPosition = new Vector3(0f, -300f, 0f);   // a list that starts lower down
+			GameObject go = Object.Instantiate(list.parent.gameObject);
+			list.localPosition = Vector3.zero;
+			try
+			{
+				// 7 rows of 80 at 100 a second: back at -300 after 5.6 s, about 100 higher at 6.7 s.
+				for (int i = 0; i < 200; i++) UnityHost.Frame();
+				Assert.InRange(go.transform.Find("List").localPosition.y, -220f, -170f);
+			}
+			finally
+			{
+				Object.DestroyImmediate(go);
+			}
+		}
+
 		[Fact]
 		public void TotalsCountOnlyGainsAndComeBackAfterARestart()
 		{
