@@ -245,10 +245,13 @@ public class MoverManager  {
             gMission.AddMission(eQUESTTYPE.Link, (int)c.Info.unitClass_, 1);
             heroList_.Remove(_mover);
         }
-        // Runs even for a hero outside heroList_, and even when it was just marked dead as a
-        // duplicate. It assumes connectList_ is not empty, meaning a leader has been set.
-        ConnectMover(_mover, connectList_[connectList_.Count - 1]);
-        AddConnectList(_mover);
+        // Runs even for a hero outside heroList_, but not for one just marked dead as used up.
+        // It assumes connectList_ is not empty, meaning a leader has been set.
+        if (c.IsDead == false)
+        {
+            ConnectMover(_mover, connectList_[connectList_.Count - 1]);
+            AddConnectList(_mover);
+        }
         AudioManager.Instance.PlaySfx("HeroConnect");
     }
 

@@ -625,7 +625,7 @@ public class cGameScene : cBaseScene
             // count.
             this.AttachHero();
 
-            return mover.m_characterInfo_;
+            return (mover != null) ? mover.m_characterInfo_ : null;
         }
 
         return null;
@@ -647,7 +647,7 @@ public class cGameScene : cBaseScene
 
             this.AttachHidden();
 
-            return mover.m_characterInfo_;
+            return (mover != null) ? mover.m_characterInfo_ : null;
         }
 
         return null;
@@ -1108,8 +1108,8 @@ public class cGameScene : cBaseScene
 
         //! 쿠르틴 초기화
         this.fLevelTime_        = 0;
-        // Zeroing the wave length also turns every spawn interval into zero.
-        this.fLevelTimeMax_     = 0;
+        // Back to the 20 second wave length Initialize starts with, for a restart.
+        this.fLevelTimeMax_     = 20f;
 
         this.StopCoroutine(this.BattleProgress());
         this.StopAllCoroutines();

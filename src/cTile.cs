@@ -67,6 +67,10 @@ public class cTile : cBaseObject
 			TileSetting(ds);
 			Loaded = true;
 		}
+		else
+		{
+			www.Dispose();
+		}
 		
 	}
 	
@@ -161,12 +165,16 @@ public class cTile : cBaseObject
 			
 			if( tile.type_ == eTILETYPE.Normal)
 			{
-				// Guards against duplicates when the same map is applied again, though indices of
-				// tiles that stopped being Normal are never removed.
+				// Guards against duplicates when the same map is applied again; a tile that stopped
+				// being Normal is taken out below.
 				if(m_NormalIndexList_.Contains(i) == false)
 				{
 					m_NormalIndexList_.Add(i);
 				}
+			}
+			else
+			{
+				m_NormalIndexList_.Remove(i);
 			}
 		}
 	}
