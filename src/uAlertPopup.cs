@@ -243,9 +243,7 @@ public class uAlertPopup : uBase
 
                     //tool에서 사용되는 텍스트
                     UILabel lblText = goNormal_.GetComponentInChildren<UILabel>();
-                    // string.Format with no arguments still parses braces, so text containing a
-                    // lone "{" or "}" throws here.
-                    lblText.text = string.Format(_popup.text_);
+                    lblText.text = _popup.text_;
                 }
                 break;
             case ePOPUPSTYLE.YesNo:
@@ -262,7 +260,7 @@ public class uAlertPopup : uBase
 
                     //tool에서 사용되는 텍스트
                     UILabel lblText = goNormal_.GetComponentInChildren<UILabel>();
-                    lblText.text = string.Format(_popup.text_);
+                    lblText.text = _popup.text_;
                 }
                 break;
             case ePOPUPSTYLE.Icon:
@@ -276,7 +274,7 @@ public class uAlertPopup : uBase
                     goButton_.SetActive(false);
 
                     UILabel lblText = goIcon_.GetComponentInChildren<UILabel>();
-                    lblText.text = string.Format(_popup.text_);
+                    lblText.text = _popup.text_;
 
                     UISprite sptBox = null;
 

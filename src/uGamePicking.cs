@@ -31,6 +31,7 @@ public class uGamePicking : uBase
     {
         base.Hide();
 
+        CancelInvoke("ShowOn");
         isShow_ = false;
     }
 

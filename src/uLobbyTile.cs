@@ -15,6 +15,7 @@ public class uLobbyTile : MonoBehaviour {
 
 	private List<int> keyList_ = new List<int>();
 	private List<cFakeUnit> slotList_ = new List<cFakeUnit>();
+	private Dictionary<int, float> sortValue_ = new Dictionary<int, float>();
 
 	private void Awake() {
 	}
@@ -65,9 +66,9 @@ public class uLobbyTile : MonoBehaviour {
 	}
 
 	private int SortList(int _dest, int _sour) {
-		// The comparer ignores its arguments and answers at random, so sorting yields a random
-		// order; List.Sort does not promise a uniform shuffle.
-		return ( Random.value < 0.5f ) ? -1 : 1;
+		// Orders by the random value UnitShuffle drew for each key, so the comparer stays
+		// consistent and the order is a uniform shuffle.
+		return sortValue_[_dest].CompareTo(sortValue_[_sour]);
 	}
 
 	private void SetData(int _iID, int _i = 0) {
@@ -80,7 +81,7 @@ public class uLobbyTile : MonoBehaviour {
 			cFakeUnit pUnit = null;
 
 			// A new key creates a slot; a known key reuses slot _i, which is only right when
-			// called with its index, as UnitShuffle does.
+			// called with its index, as UnitShuffle and UpdateLobby do.
 			if ( keyList_.Contains(_iID) == false ) {
 				keyList_.Add(_iID);
 
@@ -89,7 +90,6 @@ public class uLobbyTile : MonoBehaviour {
 
 				slotList_.Add(pUnit);
 			} else {
-				// UpdateLobby passes no index, so a known key redraws slot 0.
 				pUnit = slotList_[_i];
 			}
 
@@ -101,6 +101,9 @@ public class uLobbyTile : MonoBehaviour {
 	}
 
 	private void UnitShuffle() {
+		for ( int i = 0; i < keyList_.Count; i++ ) {
+			sortValue_[keyList_[i]] = Random.value;
+		}
 		keyList_.Sort(SortList);
 
 		for ( int i = 0; i < keyList_.Count; i++ ) {
@@ -120,7 +123,7 @@ public class uLobbyTile : MonoBehaviour {
 	}
 
 	public void UpdateLobby(int _iIndex) {
-		SetData(_iIndex);
+		SetData(_iIndex, keyList_.IndexOf(_iIndex));
 
 		unitGrid_.repositionNow = true;
 	}

@@ -156,9 +156,8 @@ public class uOption : uBase
                 break;
         }
 
-        // Display is volume times ten truncated, e.g. 0.7 shows 7; float drift such as 0.69999
-        // would show 6.
-        int iVolume = (int)(_fVolume * 10);
+        // Display is volume times ten rounded, so float drift such as 0.69999 still shows 7.
+        int iVolume = Mathf.RoundToInt(_fVolume * 10);
         // Relies on eOptionType values matching the order of lbl_Volume_.
         lbl_Volume_[(int)_type].text = iVolume.ToString();
     }
@@ -189,10 +188,9 @@ public class uOption : uBase
 			break;
 		case eSCENEID.GAME:
 			strInform = DataTable.Instance.GetSystemString(170);
-			// In game the music stops as soon as the popup is shown, before the player answers.
+			// In game the music stops only once the player agrees to leave.
 			PopupYesNo pg = new PopupYesNo(strInform, LobbyOutOk);
 			GraphicSystem.Instance.PushMessege(new MSG_AlertPopup(pg));
-			AudioManager.Instance.StopBgm();
 			break;
 		}
     }
@@ -200,7 +198,10 @@ public class uOption : uBase
     void LobbyOutOk(bool _isResult)
     {
         if (_isResult)
+        {
+            AudioManager.Instance.StopBgm();
             GraphicSystem.Instance.PushMessege(new Msg_PrevScene());
+        }
     }
 
     public void ButtonExit()
@@ -295,9 +296,9 @@ public class uOption : uBase
             case eOptionType.Sfx: fVol = fSfx_; break;
         }
 
-        // Raising is allowed while at or below 1, so one step can go past 1 to about 1.1 before
-        // the alert appears.
-        if (fVol <= 1f)
+        // Raising is allowed while the shown level is below 10, so steps stop at 1 and then the
+        // alert appears.
+        if (Mathf.RoundToInt(fVol * 10) < 10)
         {
             fVol = fVol + 0.1f;
 

@@ -37,9 +37,9 @@ public class BattlePowerTests
 		{
 			Directory.CreateDirectory(run.Prefs);
 			File.WriteAllText(Path.Combine(run.Prefs, "PlayerPrefs.txt"), Prefs);
-			// The pilot steers to item boxes first. Which item drops is luck: on seed 1 the first equip box holds the
-			// Guard Amulet (about 12 battle seconds in), then a second Knight joins the Knight leader.
-			Pilot pilot = new Pilot(run, 1) { Boxes = true };
+			// The pilot steers to item boxes first. Which item drops is luck: on seed 4 the first equip box holds the
+			// Guard Amulet (about 44 battle seconds in), then a second Knight joins the Knight leader.
+			Pilot pilot = new Pilot(run, 4) { Boxes = true };
 			string s = pilot.Fly(60, x => x.Contains("Icon <equip_"));
 			Assert.Contains("Icon <equip_amulet>\n  Count: 10", s);
 			s = run.Send("tap EquipSlot2\nscreen");

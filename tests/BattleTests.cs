@@ -22,9 +22,9 @@ public class BattleTests
 	{
 		using (GameRun run = new GameRun())
 		{
-			// Stage 10101 steered by the pilot. Seed 19: a third hero joins and the stage clears in about 120 battle
-			// seconds (the pilot clears most seeds, but some take over 250 s or lose the leader).
-			Pilot pilot = new Pilot(run, 19);
+			// Stage 10101 steered by the pilot. Seed 7: a third hero joins and the stage clears in about 140 battle
+			// seconds (the pilot clears only some seeds: others take too long or lose the leader).
+			Pilot pilot = new Pilot(run, 7);
 			bool linked = false, wave2 = false, boss = false;
 			string clear = pilot.Fly(200, s =>
 			{
@@ -68,7 +68,7 @@ public class BattleTests
 		using (GameRun run = new GameRun())
 		{
 			// Flown until a second hero follows the leader (2/4) and its joining skill is over.
-			Pilot pilot = new Pilot(run, 1);
+			Pilot pilot = new Pilot(run, 4);
 			string two = pilot.Fly(60, s => s.Contains("LinkText: 2/4") && s.Contains(" chain\n") && !s.Contains("SkillName:"));
 			Assert.NotNull(two);
 			string old = Regex.Match(two, @"unit cHero (.+) tile \d+ hp \S+ leader").Groups[1].Value;
