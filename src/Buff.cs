@@ -102,9 +102,10 @@ public class cBuffControl
 			return;
 
 		_pBuff.Terminate();
-		// Frees the slot so IsEquals reports false; the counter drops per terminated buff, not per
-		// push.
+		// Frees the slot so IsEquals reports false and takes the buff off the countdown; the counter
+		// drops per terminated buff.
 		buffArray_[_pBuff.iType_] = null;
+		endList_.Remove( _pBuff );
 		_pBuff = null;
 		iActiveCount--;
 	}
@@ -140,9 +141,11 @@ public class cBuffControl
 	{
 		int iid = (int)eBUFFTYPE.SHIELD;
 		cBuff info = buffArray_[iid];
-		if ( info != null )
+		if ( info != null && _fAttribue < 0f )
 		{
 			info.fAttribue_ += _fAttribue;
+			// Hands back the damage the shield could not hold; a heal passes it untouched.
+			_fAttribue = Mathf.Min( info.fAttribue_, 0f );
 			if ( info.fAttribue_ <= 0f )
 				Terminate( eBUFFTYPE.SHIELD );
 		}
@@ -167,12 +170,13 @@ public class cBuffControl
 
 	public void PushBuff( eBUFFTYPE _ID, float _fAttribue, float _fLimit )
 	{
-		// The counter rises on every push, including stacks onto an existing buff.
-		++iActiveCount;
-
 		short sNum = (short)_ID;
+		// The counter rises once per new buff; a stack onto an existing buff leaves it.
 		if ( buffArray_[sNum] == null )
+		{
+			++iActiveCount;
 			buffArray_[sNum] = new cBuff( (eBUFFTYPE)sNum, _fAttribue, _fLimit );
+		}
 		else
 		{
 			buffArray_[sNum].iType_ = sNum;

@@ -33,7 +33,7 @@ public class cDebuff
 			fLimit_		--;
 		}
 
-		if ( fLimit_ <= 0f )
+		if ( fLimit_ <= 0f && !bHit_ )
 			return false;
 
 		return true;
@@ -117,6 +117,7 @@ public class cDeBuffControl
 		if ( _info != null ) 
 		{
 			debuffArray_[(int)_info.type_] = null;
+			endList_.Remove( _info );
 			_info = null;
 			iActiveCount--;
 		}
@@ -133,11 +134,10 @@ public class cDeBuffControl
 		if ( _fLimit <= 0f )
 			return;
 
-		++iActiveCount;
-		
 		int iid = _pSkill.iID_;
 		if ( debuffArray_[iid] == null )
 		{
+			++iActiveCount;
 			debuffArray_[iid] = new cDebuff( (eDEBUFFTYPE)iid, _fAttribue, _fLimit );
 			endList_.Add( debuffArray_[iid] );
 		}

@@ -84,6 +84,7 @@ public class FightItem
             fightData.iCount_--;
             if (fightData.iCount_ <= 0) {
                 fightData.Pop();
+                ReleaseItem();
                 return;
             }
 
@@ -114,6 +115,7 @@ public class FightItem
             fightData.iCount_--;
             if (fightData.iCount_ <= 0) {
                 fightData.Pop();
+                ReleaseItem();
                 return 0.0f;
             }
             return gUpgrade.GetPower(eUPGRADE.Blade_Up + fightData.data_.iSort_);

@@ -48,9 +48,11 @@ public class FightManager
 
     public void BattleInit()
     {
-        // Item lists are filled from the item table only on the first battle where either list is
-        // empty; after that they are kept.
+        // Item lists are refilled from the item table on any battle where either list is empty;
+        // after that they are kept.
         if (potionList_.Count <= 0 || equipList_.Count <= 0) {
+            potionList_.Clear();
+            equipList_.Clear();
             foreach(var itr in nMonoSingleton<DataTable>.Instance.itemTable_.Values)
             {
                 switch (itr.itemType_) {
@@ -254,8 +256,9 @@ public class FightManager
         cUnit pInvader = _pair.invader_;
         cUnit pTarget = _pair.target_;
 
-        // Uses Unity's bool operator, so a destroyed target counts as missing as well as null.
-        if (!pTarget) {
+        // Uses Unity's bool operator, so a destroyed target counts as missing as well as null; a
+        // dead target takes no more hits.
+        if (!pTarget || pTarget.IsDead) {
             return;
         }
 
@@ -281,8 +284,8 @@ public class FightManager
 
             if (pInvader != null) {
                 if (pTarget.IsDead) {
-                    // Every hit that leaves the target dead counts as a kill for the attacker's
-                    // unit style, so hits on a unit that is already dead also count.
+                    // The hit that leaves the target dead counts as a kill for the attacker's
+                    // unit style.
                     gMission.AddMission(eQUESTTYPE.KillEnd, (int)pInvader.Info.unitStyle_, 1);
                 }
 
@@ -387,7 +390,7 @@ public class FightManager
                     pair.fAttribue_ = pUnit.Info.fMaxHp_;
                     pair.iCriRate_ = 0;
                     pair.resultType_ = eDAMAGETYPE.Normal;
-                    UpdateHpByCritical(pair);
+                    UpdateHp(pair);
                 }
 
                 pParticle = nMonoSingleton<ObjectManager>.Instance.LoadParticle(ePARTICLE.SkillHeal, null);

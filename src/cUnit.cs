@@ -674,8 +674,8 @@ public abstract class cUnit : cBaseObject
             fSpeed *= 0.4f;
         else if(Buff.IsEquals(eBUFFTYPE.HASTE))
         {
-            // Haste for a Bow unit: 1.25 × 0.8 = 1.0, so it does not speed up at all.
-            fSpeed	*= 1.25f * fSpdAdd_;
+            // Only the haste part is scaled by the style; a Bow unit gets 1 + 0.25 × 0.8 = 1.2.
+            fSpeed	*= 1.0f + 0.25f * fSpdAdd_;
         }
 
         return fSpeed;
@@ -898,14 +898,14 @@ public abstract class cUnit : cBaseObject
         FightManager.Inst.OnAttack(this, _target);
     }
     /// <summary>
-    /// A SHIELD buff takes the whole hit and HP does not change; 0 returns MAX.
+    /// A SHIELD buff soaks damage and only what it cannot hold reaches HP; 0 returns MAX.
     /// </summary>
     public virtual eDAMAGEINFO UpdateHp(float _fAttribute)
 	{
         if(Buff.IsEquals(eBUFFTYPE.SHIELD))
         {
             Buff.ShieldHp(ref _fAttribute);
-            return eDAMAGEINFO.Shield;
+            if(_fAttribute == 0.0f)     return eDAMAGEINFO.Shield;
         }
 		
 		if(_fAttribute == 0.0f)		return eDAMAGEINFO.MAX;

@@ -132,6 +132,7 @@ public class BattlePowerTests
 		float hit = -30f;
 		buff.ShieldHp(ref hit);
 		Assert.True(buff.IsEquals(eBUFFTYPE.SHIELD));
+		hit = -30f;
 		buff.ShieldHp(ref hit);
 		Assert.False(buff.IsEquals(eBUFFTYPE.SHIELD));
 
@@ -149,5 +150,106 @@ public class BattlePowerTests
 		Assert.Equal("skill_stun", debuff.GetDeBuffIcon(eDEBUFFTYPE.STERN));
 		Run(debuff.Update, 2.1f);
 		Assert.False(debuff.IsImpossoble());
+	}
+
+	// Heroes on the board as MoverManager.LoadMover makes them, from the shipped tables (with the object camera their
+	// SetInfo looks at, the damage numbers and the HUD missions ask for); what a case made goes again, the loaded
+	// tables stay.
+	static void OnTheBoard(System.Action<System.Func<int, cUnit>> play)
+	{
+		UnityHost.ProjectRoot = GameRun.Root;
+		UnityHost.Seed = 1;
+		Saves();
+		List<GameObject> before = new List<GameObject>(UnityHost.Roots);
+		DataTable.Instance.Destroy();
+		new GameObject("parser", typeof(DsParser));
+		for (int i = 0; i < 100 && !DsParser.bLoaded; i++) UnityHost.Frame();
+		DataTable.Instance.Init();
+		new GameObject("ui", typeof(UiManager));
+		GameObject ngui = new GameObject("NGUI");
+		new GameObject("CamO", typeof(Camera)).transform.parent = ngui.transform;
+		new GameObject("CamU", typeof(Camera)).transform.parent = ngui.transform;
+		CameraManager.Instance.Init();
+		ObjectManager.Instance.LoadObjectPool(eOBJECTPOOL.GetDamage);
+		try
+		{
+			play(id =>
+			{
+				cUnit unit = ObjectManager.Instance.LoadBaseObject(eOBJECT.Hero) as cUnit;
+				unit.SetBattleInit(FightManager.Inst);
+				unit.SetInfo(DataTable.Instance.GetHeroTable(id));
+				MoverManager.Inst.connectList_.Add(unit.Mover);
+				return unit;
+			});
+		}
+		finally
+		{
+			UnityHost.Seed = null;
+			MoverManager.Inst.connectList_.Clear();
+			FightManager.Inst.HeroBuff.TerminateAll();
+			FightManager.Inst.HeroDebuff.TerminateAll();
+			foreach (GameObject go in UnityHost.Roots)
+				if (!before.Contains(go) && go.GetComponent<DataTable>() == null) Object.DestroyImmediate(go);
+		}
+	}
+
+	[Fact]
+	public void OnAHeroAShieldHoldsOnlyItsWorthABleedHitsToItsLastSecondAndHasteSpeedsAMage()
+	{
+		OnTheBoard(hero =>
+		{
+			cUnit mage = hero(10003);
+			FightManager fight = FightManager.Inst;
+			float max = mage.Info.fMaxHp_;
+			// Damage past a shield reaches HP, a heal passes a shield, and a shield broken early leaves no timer
+			// to end the next one.
+			fight.HeroBuff.PushBuff(eBUFFTYPE.SHIELD, 50f, 3f);
+			fight.UpdateHp(new tagPairHp(mage, -80f, 1.5f, 0));
+			Assert.Equal(max - 30f, mage.Info.fHp_);
+			fight.HeroBuff.PushBuff(eBUFFTYPE.SHIELD, 50f, 10f);
+			fight.UpdateHp(new tagPairHp(mage, 20f, 1.5f, 0));
+			Assert.Equal(max - 10f, mage.Info.fHp_);
+			Run(fight.HeroBuff.Update, 3.5f);
+			Assert.True(fight.HeroBuff.IsEquals(eBUFFTYPE.SHIELD));
+			fight.HeroBuff.TerminateAll();
+
+			// A one-second bleed hits once; a cleared bleed hits no more.
+			SkillData bleed = new SkillData { iType_ = (int)eSKILLTYPE.DEBUFF, iID_ = (int)eDEBUFFTYPE.HEMORRHAGE, icon_ = "bleed" };
+			mage.Info.iAvoide_ = 0;
+			fight.HeroDebuff.PushDebuff(bleed, 10f, 1f, null);
+			Run(fight.HeroDebuff.Update, 1.5f);
+			Assert.True(mage.Info.fHp_ < max - 10f);
+			float hp = mage.Info.fHp_;
+			fight.HeroDebuff.PushDebuff(bleed, 10f, 3f, null);
+			fight.HeroDebuff.TerminateAll();
+			Run(fight.HeroDebuff.Update, 3.5f);
+			Assert.Equal(hp, mage.Info.fHp_);
+
+			// Haste adds a quarter, scaled by the style: half of it for a Magician.
+			float speed = mage.GetSpeed();
+			fight.HeroBuff.PushBuff(eBUFFTYPE.HASTE, 0f, 5f);
+			Assert.Equal(speed * 1.125f, mage.GetSpeed(), 3);
+		});
+	}
+
+	[Fact]
+	public void AHeroHitAgainAfterItFellCountsOneKillAndLegendHealFillsThePartyUp()
+	{
+		OnTheBoard(hero =>
+		{
+			cUnit knight = hero(10001), mage = hero(10003);
+			cUnit slime = ObjectManager.Instance.LoadBaseObject(eOBJECT.Enemy) as cUnit;
+			slime.SetBattleInit(FightManager.Inst);
+			slime.SetInfo(DataTable.Instance.GetMonsterTable(20001));
+			// A slime (Knight style) fells the mage, and a second hit lands before the mage leaves the board.
+			int sort = DataTable.Instance.GetQuestData(10601).iSort_, kills = gMission.GetCount(sort);
+			FightManager.Inst.UpdateHp(new tagPairHp(slime, mage) { fAttribue_ = -1000f });
+			FightManager.Inst.UpdateHp(new tagPairHp(slime, mage));
+			Assert.Equal(kills + 1, gMission.GetCount(sort));
+
+			knight.Info.fHp_ = 1f;
+			FightManager.Inst.SkillGlobal(eGLOBALSKILL.LEGENDHEAL, knight);
+			Assert.Equal(knight.Info.fMaxHp_, knight.Info.fHp_);
+		});
 	}
 }
