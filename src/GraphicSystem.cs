@@ -114,7 +114,7 @@ public class GraphicSystem : nMonoSingleton<GraphicSystem>
             case EMessageType.ET_GotoScene:
                 {
                     UiManager.Instance.Show(uBase.eType.CommonLoading);
-                    nMonoSingleton<GameSystem>.Instance.ChangeScene(((MSG_GotoScene)_msg).sceneId_);
+                    nMonoSingleton<GameSystem>.Instance.ChangeScene(curSceneID_ = ((MSG_GotoScene)_msg).sceneId_);
                 }
                 break;
             case EMessageType.ET_CamShake:

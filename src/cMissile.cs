@@ -247,7 +247,7 @@ public class cMissile : cBaseObject
 			{
 				iSpriteId_		= 0;
 				trans_.localScale 	= data.vScale_;
-				fFrame_			= data.fTime_;
+				Frame			= data.fTime_;
 				// A count of zero or less is filled in once and written back into the shared table
 				// entry.
 				if ( data.iCount_ <= 0 )

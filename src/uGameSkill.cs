@@ -119,9 +119,14 @@ public class uGameSkill : uBase
 
 	private void Update()
 	{
-		// Skill and equipment slots are refreshed on every frame, so an effect that ends in the
-		// frame another starts is still redrawn.
-		RefreshSkill();
+		// Skill slots are rebuilt only when the combined active count changes; equipment is
+		// refreshed on every frame.
+		if(iSkillActiveCount_ != Fight.HeroBuff.iActiveCount + Fight.HeroDebuff.iActiveCount)
+		{
+			iSkillActiveCount_ = Fight.HeroBuff.iActiveCount + Fight.HeroDebuff.iActiveCount;
+			RefreshSkill();
+		}
+
 		RefreshEquip();
 	}
 

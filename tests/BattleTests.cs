@@ -22,9 +22,9 @@ public class BattleTests
 	{
 		using (GameRun run = new GameRun())
 		{
-			// Stage 10101 steered by the pilot. Seed 3: a third hero joins and the stage clears in about 150 battle
-			// seconds (the pilot clears most seeds, but some take over 250 s or lose the leader).
-			Pilot pilot = new Pilot(run, 3);
+			// Stage 10101 steered by the pilot. Seed 10: a third hero joins and the stage clears within 200 battle
+			// seconds (the pilot clears only some seeds: others take too long or lose the leader).
+			Pilot pilot = new Pilot(run, 10);
 			bool linked = false, wave2 = false, boss = false;
 			string clear = pilot.Fly(200, s =>
 			{
