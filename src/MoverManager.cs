@@ -488,7 +488,6 @@ public class MoverManager  {
 
     private cMover CreateIndexingMover(eOBJECT _ID, int _iStartIndex = 0)
     {
-        cMover mover = null;
         int iStartIndex = 0;
 
         // 타일 시작 위치 결정.
@@ -497,8 +496,7 @@ public class MoverManager  {
         else
             iStartIndex = _iStartIndex;
 
-        mover = LoadMover(_ID, iStartIndex);
-        return mover;
+        return LoadMover(_ID, iStartIndex);
     }
 
     /// <summary>

@@ -67,8 +67,7 @@ public class cHero : cUnit
 		if (Fight.Fever.isFever)
 			return 100;
 
-		int bonus_critical_rate = base.GetCriticalRate();
-		return bonus_critical_rate;
+		return base.GetCriticalRate();
 	}
 	public override float GetCriticalPower()
 	{

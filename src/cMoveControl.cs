@@ -295,7 +295,7 @@ public class cMoveControl : MonoBehaviour
 		// direction, so one press steps the cycle once.
 		if( direction_ == eDIRECTION.IDLE || Mover.direction_ == direction_)
 		{
-			eDIRECTION newUnitDir = (eDIRECTION) (--direction_);
+			eDIRECTION newUnitDir = --direction_;
 			
 			// Decrementing past LEFT reaches IDLE (0), which wraps to UP here.
 			if((int)newUnitDir <= 0 )
@@ -318,7 +318,7 @@ public class cMoveControl : MonoBehaviour
 
 		if( direction_ == eDIRECTION.IDLE || Mover.direction_ == direction_)
 		{
-			eDIRECTION newUnitDir = (eDIRECTION) (++direction_);
+			eDIRECTION newUnitDir = ++direction_;
 			
 			// Incrementing past DOWN reaches MAX, which wraps to RIGHT.
 			if((int)newUnitDir >= (int)eDIRECTION.MAX )
