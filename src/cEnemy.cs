@@ -29,7 +29,7 @@ public class cEnemy : cUnit
 					GetItem(eITEMTYPE.Equip,  16);
 
 					gScore.SetScore(eGetScroe.KillBoss, 1);
-					gMission.AddMission(eQUESTTYPE.Kill, 1, 1);
+					gMission.AddMission(eQUESTTYPE.Kill, (int)eENEMYTYPE.Boss, 1);
 
 					FightManager.Inst.PushFever( Random.Range(3, 5) );
 

@@ -298,7 +298,7 @@ public class cMoveControl : MonoBehaviour
 			eDIRECTION newUnitDir = --direction_;
 			
 			// Decrementing past LEFT reaches IDLE (0), which wraps to UP here.
-			if((int)newUnitDir <= 0 )
+			if((int)newUnitDir <= (int)eDIRECTION.IDLE )
 				direction_ = eDIRECTION.UP;
 			
 			if(Mover != null)

@@ -303,7 +303,7 @@ public class cMover
 	{
 		// Range with int bounds excludes the upper one, so this yields LEFT..DOWN, never IDLE or
 		// MAX.
-		eDIRECTION nextDirection = (eDIRECTION)Random.Range(1, 5);
+		eDIRECTION nextDirection = (eDIRECTION)Random.Range((int)eDIRECTION.LEFT, (int)eDIRECTION.MAX);
 		
 		if(CheckDirection(nextDirection) == true)
 		{	
