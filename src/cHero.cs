@@ -35,11 +35,11 @@ public class cHero : cUnit
 		// call.
 		if (Info.iRank_ >= 2)
 		{
-			HeroData my_style = Info as HeroData;
-			if( my_style != null )
+			HeroData hero_data = Info as HeroData;
+			if( hero_data != null )
 			{
 				CancelInvoke("ResetUnit");
-				Invoke("ResetUnit", my_style.fDwelltime_);
+				Invoke("ResetUnit", hero_data.fDwelltime_);
 			}
 		}
 		gMission.AddMission( eQUESTTYPE.RankUp,	Info.Iindex_, 1);

@@ -240,11 +240,11 @@ public abstract class cUnit : cBaseObject
 	/// </summary>
 	private void ResetUnit()
 	{
-		cEffect effectManager		= ObjectManager.Instance.LoadEffect("Powerdown1");
-		if(effectManager)
+		cEffect effect		= ObjectManager.Instance.LoadEffect("Powerdown1");
+		if(effect)
 		{
-			effectManager.SetInfinite(1.2f);
-			effectManager.SetCharacter(this);
+			effect.SetInfinite(1.2f);
+			effect.SetCharacter(this);
 		}
 
 		// A unit that has left the chain is made to move on its own with zero speed.
@@ -392,10 +392,10 @@ public abstract class cUnit : cBaseObject
     {
         InverseSpriteDirection(_target);
         AttackStyle pAttack = Info.pAttack_;
-        cEffect pEffectManager = ObjectManager.Instance.LoadEffect(pAttack.actID_);
-        if(pEffectManager)
+        cEffect pEffect = ObjectManager.Instance.LoadEffect(pAttack.actID_);
+        if(pEffect)
         {
-            pEffectManager.SetCharacter(this);
+            pEffect.SetCharacter(this);
         }
 
         if(!_target) return;
@@ -427,10 +427,10 @@ public abstract class cUnit : cBaseObject
 		AttackStyle pAttack			= Info.pAttack_;
 		if(pAttack == null)			return;
 
-		cEffect pEffectManager = ObjectManager.Instance.LoadEffect(pAttack.hitID_);
-		if(pEffectManager)
+		cEffect pEffect = ObjectManager.Instance.LoadEffect(pAttack.hitID_);
+		if(pEffect)
 		{
-			pEffectManager.SetCharacter(_target);
+			pEffect.SetCharacter(_target);
 		}
 
 		// The pair holds negative attack as damage; for healers it is replaced with positive
@@ -453,10 +453,10 @@ public abstract class cUnit : cBaseObject
 		SkillData skillData			= DataTable.Instance.GetSkillTable(Info.pSkill_.iID_);
 		if(skillData == null)		return;
 
-		cEffect pEffectManager = ObjectManager.Instance.LoadEffect(skillData.actID_);
-		if(pEffectManager)
+		cEffect pEffect = ObjectManager.Instance.LoadEffect(skillData.actID_);
+		if(pEffect)
 		{
-			pEffectManager.SetCharacter(this);
+			pEffect.SetCharacter(this);
 		}
 
 		switch((eSKILLTYPE)skillData.iType_)
@@ -565,10 +565,10 @@ public abstract class cUnit : cBaseObject
         if (skillData == null) return;
 
 		
-		cEffect pEffectManager = ObjectManager.Instance.LoadEffect(skillData.hitID_);
-		if(pEffectManager)
+		cEffect pEffect = ObjectManager.Instance.LoadEffect(skillData.hitID_);
+		if(pEffect)
 		{
-			pEffectManager.SetCharacter(_target);
+			pEffect.SetCharacter(_target);
 		}
 
 		// Connect and Leader targets get positive spell power as healing, and Enemy targets get
