@@ -175,7 +175,7 @@ public class cBuffControl
 		if ( buffArray_[sNum] == null )
 		{
 			++iActiveCount;
-			buffArray_[sNum] = new cBuff( (eBUFFTYPE)sNum, _fAttribue, _fLimit );
+			buffArray_[sNum] = new cBuff( _ID, _fAttribue, _fLimit );
 		}
 		else
 		{

@@ -93,7 +93,7 @@ public class cTile : cBaseObject
 				}
 				else
 				{
-					tile = new cTileObject(Object.Instantiate(go_TileOriginal_ ) as GameObject, iIndex);
+					tile = new cTileObject(Object.Instantiate(go_TileOriginal_ ), iIndex);
 					Local.AddChildNGUI(go_Tiles_, tile.go_);
 				}
 				
