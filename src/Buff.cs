@@ -127,8 +127,7 @@ public class cBuffControl
 	/// </summary>
 	public void ShieldHp( ref tagPairHp _pair )
 	{
-		int iid = (int)eBUFFTYPE.SHIELD;
-		cBuff info = buffArray_[iid];
+		cBuff info = buffArray_[(int)eBUFFTYPE.SHIELD];
 		if ( info != null )
 		{
 			info.fAttribue_ += _pair.fAttribue_;
@@ -139,8 +138,7 @@ public class cBuffControl
 
 	public void ShieldHp( ref float _fAttribue )
 	{
-		int iid = (int)eBUFFTYPE.SHIELD;
-		cBuff info = buffArray_[iid];
+		cBuff info = buffArray_[(int)eBUFFTYPE.SHIELD];
 		if ( info != null && _fAttribue < 0f )
 		{
 			info.fAttribue_ += _fAttribue;
@@ -153,16 +151,14 @@ public class cBuffControl
 
 	public float GetBuffAttribute( eBUFFTYPE _type )
 	{
-		short sNum = (short)_type;
-		cBuff info = buffArray_[sNum];
+		cBuff info = buffArray_[(int)_type];
 
 		return info != null ? info.fAttribue_ : 0f;
 	}
 
 	public string GetBuffIcon( eBUFFTYPE _type )
 	{
-		short sNum = (short)_type;
-		cBuff info = buffArray_[sNum];
+		cBuff info = buffArray_[(int)_type];
 		
 		return info != null ? info.sprite_ : string.Empty;
 	}

@@ -124,8 +124,7 @@ public class cDeBuffControl
 	}
 	public void Terminate( eDEBUFFTYPE _type )
 	{	
-		int iType = (int)_type;
-		Terminate( debuffArray_[iType] );
+		Terminate( debuffArray_[(int)_type] );
 	}
 	
 	public void PushDebuff( SkillData _pSkill, float _fAttribue, float _fLimit, cUnit _pOwner )
@@ -185,8 +184,7 @@ public class cDeBuffControl
 
 	public string GetDeBuffIcon( eDEBUFFTYPE _type )
 	{
-		short sNum = (short)_type;
-		cDebuff info = debuffArray_[sNum];
+		cDebuff info = debuffArray_[(int)_type];
 		
 		return info != null ? info.sprite_ : string.Empty;
 	}

@@ -109,8 +109,7 @@ public class FightItem
     /// </summary>
     public float GetAttribute(eEQUIPINDEX _id)
     {
-        short iIndex = (short)_id;
-        FightItemData fightData = data_[iIndex];
+        FightItemData fightData = data_[(int)_id];
         if (fightData.bSet) {
             fightData.iCount_--;
             if (fightData.iCount_ <= 0) {

@@ -526,8 +526,7 @@ public class FightManager
         // Returns true with a chance of _iRate percent; a rate of 0 never succeeds and a rate of
         // 100 or more always succeeds.
         int iRand = Random.Range(0, 100);
-        bool bSucceesd = iRand < _iRate;
-        return bSucceesd;
+        return iRand < _iRate;
     }
 
     public void UseItemList(ItemBaseData _info)

@@ -138,8 +138,7 @@ public class cMissile : cBaseObject
 		{
 			// CITE gets a slow 1.5 so the chained jumps are visible; all other skills use 13.
 			float fSpeed = 13f;
-			eMISSILETYPE iid = (eMISSILETYPE)_skillInfo.iID_;
-			switch ( iid )
+			switch ( (eMISSILETYPE)_skillInfo.iID_ )
 			{
 			case eMISSILETYPE.CITE:
 				fSpeed = 1.5f;
