@@ -7,11 +7,11 @@ using UnityEngine;
 public class FightItem
 {
     public int iActiveCount_;
-    public FightItemData[] data_ = new FightItemData[3];
+    public FightItemData[] data_ = new FightItemData[(int)eEQUIPINDEX.MAX];
 
     public FightItem()
     {
-        for (int i = 0; i < 3; i++) {
+        for (int i = 0; i < (int)eEQUIPINDEX.MAX; i++) {
             data_[i] = new FightItemData();
         }
         iActiveCount_ = 0;
@@ -74,12 +74,12 @@ public class FightItem
     }
 
     /// <summary>
-    /// Only slot 0 gives the extra hit. Each call uses up one charge, and the call that brings the
+    /// Only the Weapon slot gives the extra hit. Each call uses up one charge, and the call that brings the
     /// count to zero pops the item without hitting.
     /// </summary>
     public void ProcessingEquip(tagPairHp _pair)
     {
-        FightItemData fightData = data_[0];
+        FightItemData fightData = data_[(int)eEQUIPINDEX.Weapon];
         if (fightData.bSet) {
             fightData.iCount_--;
             if (fightData.iCount_ <= 0) {
