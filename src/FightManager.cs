@@ -671,8 +671,8 @@ public class FightManager
                 Fever.FeverEffect = pEffect;
             }
 
-            GameObject trans = nMonoSingleton<ObjectManager>.Instance.LoadParticleObject(ePARTICLE.Charge01);
-            Local.SetLocalPosition(trans, pMover.trans_.localPosition);
+            GameObject particle = nMonoSingleton<ObjectManager>.Instance.LoadParticleObject(ePARTICLE.Charge01);
+            Local.SetLocalPosition(particle, pMover.trans_.localPosition);
             nMonoSingleton<GraphicSystem>.Instance.PushMessege(new Messaging.MSG_FeverTime());
             Listener.Inst.LoadAcheive(eACHEIVEMENTTYPE.FirstFever);
         }
