@@ -17,9 +17,9 @@ public static class DataDescription
 		if( _info == null)
 			return string.Empty;
 
-		// Item upgrade slots start at eUPGRADE value 10, so an item with iSort_ 3 reads power from
+		// Item upgrade slots start at eUPGRADE.Blade_Up (10), so an item with iSort_ 3 reads power from
 		// slot 13.
-		float result = gUpgrade.GetPower( (eUPGRADE)(10 + _info.iSort_));
+		float result = gUpgrade.GetPower( eUPGRADE.Blade_Up + _info.iSort_);
 
 		string descAbillity = nMonoSingleton<DataTable>.Instance.GetItemString( _info.iDescAbillity_);
 		// GetItemString never returns null or empty for a missing key; it returns its marker text,
@@ -38,7 +38,7 @@ public static class DataDescription
 		if ( _info == null)
 			return string.Empty;
 
-		float power = gUpgrade.GetPower( (eUPGRADE)(10 + _info.iSort_));
+		float power = gUpgrade.GetPower( eUPGRADE.Blade_Up + _info.iSort_);
 
 		switch( _info.itemType_)
 		{

@@ -109,9 +109,9 @@ public class DataTable : nMonoSingleton<DataTable >
 		SaveInfo.IsReview = (PlayerPrefs.GetInt("WriteReview") == 1 ? true : false);
 		gScore.LoadInifiniteWave();
 
-		// 12 and 16 are loop bounds that assume the eGetScroe and eACHEIVEMENTTYPE value counts.
-		// Changing either enum needs these bounds changed to match.
-		for( int i = 0; i < 12; ++i)
+		// 16 is a loop bound that assumes the eACHEIVEMENTTYPE value count.
+		// Changing that enum needs this bound changed to match.
+		for( int i = 0; i < (int)eGetScroe.MAX; ++i)
 			gScore.LoadScore( (eGetScroe)i);
 		
 		for( int i = 0; i < 16; ++i)
