@@ -79,8 +79,7 @@ public static class DataDescription
 	public static string GetEquipDamage(float _fPower)
 	{
 		// System string 293 must contain {0} to receive the power value.
-		string damageString = string.Format( nMonoSingleton<DataTable>.Instance.GetSystemString( 293), _fPower);
-		return damageString;
+		return string.Format( nMonoSingleton<DataTable>.Instance.GetSystemString( 293), _fPower);
 	}
 
 
@@ -525,9 +524,7 @@ public static class DataDescription
 		// iNeed_.
 		if( _data.iDesc_ > 0)
 		{
-			int iNeed = _data.iNeed_;
-			
-			return string.Format( nMonoSingleton<DataTable>.Instance.GetObjectString( _data.iDesc_), iNeed);
+			return string.Format( nMonoSingleton<DataTable>.Instance.GetObjectString( _data.iDesc_), _data.iNeed_);
 		}
 		
 		return string.Empty;
