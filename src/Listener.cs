@@ -73,15 +73,15 @@ public class Listener
         {
             string achievementID = string.Empty;
             // ReportProgress takes a percentage, so 100 unlocks the achievement outright.
-            int NumStages = 100;
+            int progress = 100;
 
             achievementID = tableData.strANDROID_;
-            NumStages = 100;
+            progress = 100;
 
             //Report progress 100% on achievement id
             if (achievementID != string.Empty && achievementID != string.Empty)
             {
-                Social.ReportProgress(achievementID, NumStages, success =>
+                Social.ReportProgress(achievementID, progress, success =>
                 {
                     if (success)
                     {
