@@ -33,7 +33,7 @@ public class XMLParser : MonoBehaviour
 
         if (docEle != null)
         {
-            XmlNodeList xmlNodeList = (XmlNodeList)(docEle.ChildNodes);
+            XmlNodeList xmlNodeList = docEle.ChildNodes;
             for (int i = 0; i < xmlNodeList.Count; i++)
             {
                 XmlNode xmlNode = xmlNodeList[i];
@@ -124,7 +124,7 @@ public class XMLParser : MonoBehaviour
         pData.iName_ = GetAttributeByInt(_element.GetAttribute("Name"));
         pData.talkType_ = type;
 
-        XmlNodeList xmlNodeList = (XmlNodeList)(_element.ChildNodes);
+        XmlNodeList xmlNodeList = _element.ChildNodes;
         for (int i = 0; i < xmlNodeList.Count; i++)
         {
             TalkInfo info = new TalkInfo();
@@ -181,7 +181,7 @@ public class XMLParser : MonoBehaviour
         float y = 0;
         float z = 0;
 
-        XmlNodeList xmlNodeList = (XmlNodeList)(_element.ChildNodes);
+        XmlNodeList xmlNodeList = _element.ChildNodes;
         for (int i = 0; i < xmlNodeList.Count; i++)
         {
             XmlNode xmlNode = xmlNodeList[i];
