@@ -256,8 +256,8 @@ public class UiManager : MonoBehaviour
 			GameObject obj = Instantiate(prefab) as GameObject;
 			// Assumes the prefab root carries a T component; without it the next line throws on a
 			// null reference.
-			T ui = obj.GetComponent<T>() as T;
-			oUi = ui as uBase;
+			T ui = obj.GetComponent<T>();
+			oUi = ui;
 			
 			oUi.type_ = type;
 			// The instance takes the prefab's name so it does not end in Unity's "(Clone)" suffix.
