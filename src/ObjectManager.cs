@@ -44,7 +44,7 @@ public class ObjectManager : nMonoSingleton<ObjectManager>
     {
         string fileName = string.Format("Object/{0}", _id);
 
-        GameObject gameObject = GetOriginalObject(fileName);
+        GetOriginalObject(fileName);
     }
 
     public void LoadOriginal_Particle()
@@ -52,7 +52,7 @@ public class ObjectManager : nMonoSingleton<ObjectManager>
         for (int iIndex = 0; iIndex < 20; iIndex++)
         {
             string particleName = ((ePARTICLE)iIndex).ToString();
-            GameObject gameObject = GetOriginalObject("Particle/" + particleName);
+            GetOriginalObject("Particle/" + particleName);
         }
     }
 
@@ -128,8 +128,7 @@ public class ObjectManager : nMonoSingleton<ObjectManager>
         GameObject gameObject = LoadGameObject(_ID);
         if (gameObject != null)
         {
-            cBaseObject baseObject = gameObject.GetComponent<cBaseObject>();
-            return baseObject;
+            return gameObject.GetComponent<cBaseObject>();
         }
 
         return null;

@@ -160,14 +160,12 @@ public class XMLParser : MonoBehaviour
 
     GameTipData GameTipData(XmlElement _element)
     {
-        GameTipData pData = new GameTipData()
+        return new GameTipData()
         {
             Iindex_ = GetAttributeByInt(_element.GetAttribute("Index")),
             iName_ = GetAttributeByInt(_element.GetAttribute("Name")),
             desc_ = _element.GetAttribute("Desc"),
         };
-
-        return pData;
     }
 
     EffectData EffectData(XmlElement _element)
