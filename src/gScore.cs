@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Currency totals and per-category current, total and best scores; ids must be below 12.
+/// Currency totals and per-category current, total and best scores; ids must be below eGetScroe.MAX.
 /// </summary>
 public static class gScore
 {
@@ -10,9 +10,9 @@ public static class gScore
     public static int iMiracle_     = 0;
     public static int iInfinitedWave_ = 0;
 
-    static int[] iNowScore_         = new int[12];
-    static int[] iTotalScore_       = new int[12];
-    static int[] iBestScore_        = new int[12];
+    static int[] iNowScore_         = new int[(int)eGetScroe.MAX];
+    static int[] iTotalScore_       = new int[(int)eGetScroe.MAX];
+    static int[] iBestScore_        = new int[(int)eGetScroe.MAX];
 
     public static void LoadInifiniteWave()
     {
@@ -109,7 +109,7 @@ public static class gScore
 
     public static void ResetNowScore()
     {
-        for (int i = 0; i < 12; ++i)
+        for (int i = 0; i < (int)eGetScroe.MAX; ++i)
         {
             iNowScore_[i] = 0;
         }
@@ -120,7 +120,7 @@ public static class gScore
     /// </summary>
     public static void ResetAll()
     {
-        for (int i = 0; i < 12; ++i)
+        for (int i = 0; i < (int)eGetScroe.MAX; ++i)
         {
             iBestScore_[i] = 0;
             iNowScore_[i] = 0;
