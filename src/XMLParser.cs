@@ -13,11 +13,6 @@ public class XMLParser : MonoBehaviour
 {
     static string basePath = "Data/XML/";
 
-    static Dictionary<string, int> mz;
-    static Dictionary<string, int> na;
-    static Dictionary<string, int> nb;
-    static Dictionary<string, int> nc;
-
     void Awake()
     {
         // Only these three files are loaded. The GameTip branch below is reached only if LoadXML
