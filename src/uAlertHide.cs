@@ -122,16 +122,16 @@ public class uAlertHide : uBase
             case eDIRECTION.UP:
                 // For a 200-high background and a gap of 10, UP moves the alert 110 units above
                 // its anchor.
-                vec.y += fSizeY_ / 2 + (int)iGap;
+                vec.y += fSizeY_ / 2 + iGap;
                 break;
             case eDIRECTION.DOWN:
-                vec.y -= fSizeY_ / 2 + (int)iGap;
+                vec.y -= fSizeY_ / 2 + iGap;
                 break;
             case eDIRECTION.LEFT:
-                vec.x -= fSizeX_ / 2 + (int)iGap;
+                vec.x -= fSizeX_ / 2 + iGap;
                 break;
             case eDIRECTION.RIGHT:
-                vec.x += fSizeX_ / 2 + (int)iGap;
+                vec.x += fSizeX_ / 2 + iGap;
                 break;
         }
         this.trans_.localPosition = vec;

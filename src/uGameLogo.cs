@@ -216,17 +216,16 @@ public class uGameLogo : uBase
         switch(_type)
         {
             case eGetScroe.Score:
-                // The cast truncates values larger than int; the same stored value is compared in
-                // Update.
-                iCurruntScore_ = (int)gScore.GetBestScore(eGetScroe.Score);
+                // The same stored value is compared in Update.
+                iCurruntScore_ = gScore.GetBestScore(eGetScroe.Score);
                 lbl_Score_.text = Local.NumberingText(iCurruntScore_, true);
                 break;
             case eGetScroe.Gold:
-                iCurruntGold_ = (int)gScore.iGold_;
+                iCurruntGold_ = gScore.iGold_;
                 lbl_Gold_.text = "[ffd02d]"+Local.NumberingText(iCurruntGold_, true);
                 break;
             case eGetScroe.Miracle:
-                iCurruntMiracle_ = (int)gScore.iMiracle_;
+                iCurruntMiracle_ = gScore.iMiracle_;
                 lbl_Miracle_.text = "[3ae0da]"+Local.NumberingText(iCurruntMiracle_, true);
                 break;
         }
