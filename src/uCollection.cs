@@ -155,7 +155,7 @@ public class uCollection : uBase
         // hides unused slots.
         for (int i = 0; i < 10; ++i)
         {
-            GameObject go = (GameObject)Instantiate(_goOrigin);
+            GameObject go = Instantiate(_goOrigin);
 
             Local.AddChildNGUI(gridUnit_.gameObject, go);
 

@@ -150,7 +150,7 @@ public class uCollectionQuest : uBase
             GameObject _goOrigin = LoadCloneUi("QuestSlot");
             for (int i = iSlotCount_; i < iCount; ++i)
             {
-                var obj = (GameObject)Instantiate(_goOrigin);
+                var obj = Instantiate(_goOrigin);
                 Local.AddChildNGUI(itemGrid_.gameObject, obj);
                 pSlots_.Add(obj.GetComponent<uQuestSlot>());
             }

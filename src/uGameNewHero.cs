@@ -99,7 +99,7 @@ public class uGameNewHero : uBase
             UnitData heroInfo = nMonoSingleton<DataTable>.Instance.GetHeroTable(heroKey);
             if (heroInfo != null)
             {
-                GameObject newHero = (GameObject)Instantiate(go);
+                GameObject newHero = Instantiate(go);
                 Local.AddChildNGUI(grid_unit_.gameObject, newHero);
 
                 uCollectionUnit slot = newHero.GetComponent<uCollectionUnit>();
