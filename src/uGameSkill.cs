@@ -171,7 +171,7 @@ public class uGameSkill : uBase
 
 		cBuffControl	buff = Fight.HeroBuff;
 
-		for(int i=0; i<7; ++i)
+		for(int i=0; i<(int)eBUFFTYPE.MAX; ++i)
 		{
 			eBUFFTYPE	buffType = (eBUFFTYPE)i;
 			if(buff.IsEquals(buffType) == false)
@@ -188,7 +188,7 @@ public class uGameSkill : uBase
 
 		cDeBuffControl	deBuff = Fight.HeroDebuff;
 
-		for(int i=0; i<4; ++i)
+		for(int i=0; i<(int)eDEBUFFTYPE.MAX; ++i)
 		{
 			eDEBUFFTYPE	deBuffType = (eDEBUFFTYPE)i;
 			if(deBuff.IsEquals(deBuffType) == false)

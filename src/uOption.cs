@@ -324,8 +324,8 @@ public class uOption : uBase
         AudioManager.Instance.PlaySfx(SfxIndex.UiOpen);
 
         SetActive(goLanguage_, true);
-        // Assumes exactly three entries in goLanguageSelect_, indexed by the eGAMELANGUAGE value.
-        for (int iCounter = 0; iCounter < 3; ++iCounter)
+        // Assumes one entry in goLanguageSelect_ per eGAMELANGUAGE value, indexed by that value.
+        for (int iCounter = 0; iCounter < (int)eGAMELANGUAGE.MAX; ++iCounter)
             SetActive(goLanguageSelect_[iCounter], iCounter == (int)GameSystem.Instance.GameLANGUAGE);
     }
 
