@@ -124,7 +124,7 @@ public class uGameResult : uBase
 		// scoreList_[(int)type] finds the matching row.
 		for(int i=0; i<(int)eGAMERESULTSCORE.MAX; ++i)
 		{
-			GameObject	clone = GameObject.Instantiate(goScore_) as GameObject;
+			GameObject	clone = GameObject.Instantiate(goScore_);
 			Local.AddChildNGUI(grid_.gameObject, clone);
 
 			ResultScore		resultScore = new ResultScore();
@@ -194,11 +194,11 @@ public class uGameResult : uBase
 			}
 			else if(labelList[i].name == "UnityAdsText")
 			{
-				labelList[i].text = string.Format(" x{0}", (short)2);
+				labelList[i].text = string.Format(" x{0}", 2);
 			}
 			else if(labelList[i].name == "UnityAds2Text")
 			{
-				labelList[i].text = string.Format(" x{0}", (short)2);
+				labelList[i].text = string.Format(" x{0}", 2);
 			}
 			else if(labelList[i].name == "ShopText")
 			{

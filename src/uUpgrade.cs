@@ -67,7 +67,7 @@ public class uUpgrade : uBase
 			// itemList_ in SettingSlot.
 			for (int iCounter = 0; iCounter < 10; ++iCounter)
 			{
-				GameObject go = (GameObject)Instantiate(original);
+				GameObject go = Instantiate(original);
 				Local.AddChildNGUI(itemGrid_.gameObject, go);
 
 				itemList_.Add(go.GetComponent<uUpgradeList>());
