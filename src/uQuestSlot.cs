@@ -194,9 +194,9 @@ public class uQuestSlot : MonoBehaviour
 
         gAchieve.RewardAchieve((eACHEIVEMENTTYPE)nMonoSingleton<DataTable>.Instance.acheiveList_.IndexOf(pAcheiveInfo_));
 
-        string GoldMsg = nMonoSingleton<DataTable>.Instance.GetSystemString(111);
-        GoldMsg += " : [3ae0da]" + Local.IntToNumber(gScore.iMiracle_);
-        GraphicSystem.Instance.PushMessege(new MSG_AlertView(GoldMsg, eALERTTYPE.Normal));
+        string MiracleMsg = nMonoSingleton<DataTable>.Instance.GetSystemString(111);
+        MiracleMsg += " : [3ae0da]" + Local.IntToNumber(gScore.iMiracle_);
+        GraphicSystem.Instance.PushMessege(new MSG_AlertView(MiracleMsg, eALERTTYPE.Normal));
 
         nMonoSingleton<AudioManager>.Instance.PlaySfx("Get_Miracle");
 
