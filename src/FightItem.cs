@@ -74,8 +74,8 @@ public class FightItem
     }
 
     /// <summary>
-    /// Only the Weapon slot gives the extra hit. Each call uses up one charge, and the call that brings the
-    /// count to zero pops the item without hitting.
+    /// Only the Weapon slot gives the extra hit. Each call uses up one charge, and the call that
+    /// brings the count to zero pops the item without hitting.
     /// </summary>
     public void ProcessingEquip(tagPairHp _pair)
     {

@@ -1160,8 +1160,8 @@ public class cGameScene : cBaseScene
                 ui.GameStart(eGAMESTARTTYPE.GameStart);
                 break;
             case eTALKTYPE.TalkEnd:
-                uGameNewHero niui = UiManager.Instance.Show(uBase.eType.GameNewHero) as uGameNewHero;
-                niui.SetNewHero(this.curruntMap_);
+                uGameNewHero newHero = UiManager.Instance.Show(uBase.eType.GameNewHero) as uGameNewHero;
+                newHero.SetNewHero(this.curruntMap_);
                 break;
         }
     }//func : TalkEnd

@@ -35,11 +35,11 @@ public class cHero : cUnit
 		// call.
 		if (Info.iRank_ >= 2)
 		{
-			HeroData hero_data = Info as HeroData;
-			if( hero_data != null )
+			HeroData pHeroData = Info as HeroData;
+			if( pHeroData != null )
 			{
 				CancelInvoke("ResetUnit");
-				Invoke("ResetUnit", hero_data.fDwelltime_);
+				Invoke("ResetUnit", pHeroData.fDwelltime_);
 			}
 		}
 		gMission.AddMission( eQUESTTYPE.RankUp,	Info.Iindex_, 1);
