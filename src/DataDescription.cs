@@ -17,8 +17,8 @@ public static class DataDescription
 		if( _info == null)
 			return string.Empty;
 
-		// Item upgrade slots start at eUPGRADE.Blade_Up (10), so an item with iSort_ 3 reads power from
-		// slot 13.
+		// Item upgrade slots start at eUPGRADE.Blade_Up (10), so an item with iSort_ 3 reads power
+		// from slot 13.
 		float result = gUpgrade.GetPower( eUPGRADE.Blade_Up + _info.iSort_);
 
 		string descAbillity = nMonoSingleton<DataTable>.Instance.GetItemString( _info.iDescAbillity_);

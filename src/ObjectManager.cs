@@ -143,7 +143,7 @@ public class ObjectManager : nMonoSingleton<ObjectManager>
         GameObject original = GetOriginalObject(_name); // Load 대신 가지고 오는 형태로 수정.
         if (original)
         {
-            GameObject newObject = Object.Instantiate(original) as GameObject;
+            GameObject newObject = Object.Instantiate(original);
             newObject.name = original.name;
 
             cBaseObject baseObject = newObject.GetComponent<cBaseObject>();

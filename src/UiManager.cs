@@ -253,7 +253,7 @@ public class UiManager : MonoBehaviour
 			// A missing prefab returns null and registers nothing, so a later call can retry.
 			if (null == prefab) return null;
 			
-			GameObject obj = Instantiate(prefab) as GameObject;
+			GameObject obj = Instantiate(prefab);
 			// Assumes the prefab root carries a T component; without it the next line throws on a
 			// null reference.
 			T ui = obj.GetComponent<T>();
