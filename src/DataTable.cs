@@ -109,11 +109,11 @@ public class DataTable : nMonoSingleton<DataTable >
 		SaveInfo.IsReview = (PlayerPrefs.GetInt("WriteReview") == 1 ? true : false);
 		gScore.LoadInifiniteWave();
 
-		// 16 is a loop bound that assumes the eACHEIVEMENTTYPE value count.
-		// Changing that enum needs this bound changed to match.
 		for( int i = 0; i < (int)eGetScroe.MAX; ++i)
 			gScore.LoadScore( (eGetScroe)i);
 		
+		// 16 is a loop bound that assumes the eACHEIVEMENTTYPE value count.
+		// Changing that enum needs this bound changed to match.
 		for( int i = 0; i < 16; ++i)
 			gAchieve.LoadAchieve( (eACHEIVEMENTTYPE)i);
 
